@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Dapper;
 using ObroLor.Backoffice.Business.Contracts;
 using ObroLor.Backoffice.Business.Entities;
 

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using ObroLor.Backoffice.Business.Entities;
+
+namespace ObroLor.Backoffice.Business.Contracts
+{
+    public interface IAgenteTipoRepository
+    {
+        IEnumerable<AgenteTipos> Obter();
+        void Incluir(AgenteTipos agenteTipo);
+        void Alterar(AgenteTipos agenteTipo);
+        void Excluir(AgenteTipos agenteTipo);
+    }
+}
