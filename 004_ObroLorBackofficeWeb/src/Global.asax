@@ -1,0 +1,1 @@
+<%@ Application Inherits="ObroLor.Backoffice.Web.Global_asax" Language="C#" %>

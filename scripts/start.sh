@@ -1,0 +1,42 @@
+#!/usr/bin/env bash
+# Sobe o back office em http://127.0.0.1:8080: PostgreSQL e banco obrolor, stand-ins, receptor de
+# e-mail, fastcgi-mono-server4 e nginx. Pids e logs ficam em run/; pare tudo com scripts/stop.sh.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+raiz=$(pwd)
+export MONO_IOMAP=all
+bash scripts/install.sh
+bash scripts/stop.sh
+mkdir -p run/nginx
+
+# Compila se a dll do site falta ou é mais velha que algum fonte.
+dll=004_ObroLorBackofficeWeb/src/bin/ObroLor.Backoffice.Web.dll
+if [ ! -f $dll ] || [ -n "$(find . \( -name bin -o -name obj -o -name run \) -prune -o \( -name '*.cs' -o -name '*.csproj' \) -newer $dll -print -quit)" ]; then
+  dotnet build ObroLor.Backoffice.sln -nologo -v q
+  touch -c $dll
+fi
+
+# Cria o banco obrolor a partir dos scripts SQL (ordem de nome), se ainda não existe.
+export PGPASSWORD=obrolor
+psql="psql -h 127.0.0.1 -U obrolor -v ON_ERROR_STOP=1 -q"
+if [ -z "$($psql -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname = 'obrolor'")" ]; then
+  $psql -d postgres -c "CREATE DATABASE obrolor"
+  arquivos=(); for f in 002_ObroLorBackofficeDataRepository/sql/*.sql; do arquivos+=(-f "$f"); done
+  $psql -1 -d obrolor "${arquivos[@]}" || { $psql -d postgres -c "DROP DATABASE obrolor"; exit 1; }
+fi
+
+# Cada processo grava seu pid em run/<nome>.pid; o nome aparece na linha de comando (stop.sh confere).
+iniciar() { nome=$1; shift; setsid "$@" >> run/$nome.log 2>&1 < /dev/null & echo $! > run/$nome.pid; }
+[ -f stubs/RecargaParceiro/servidor.py ] && iniciar RecargaParceiro python3 stubs/RecargaParceiro/servidor.py 8082
+[ -f stubs/BigPag/servidor.py ] && iniciar BigPag python3 stubs/BigPag/servidor.py 8083 stubs/BigPag/pagamentos.json
+PYTHONUNBUFFERED=1 iniciar aiosmtpd /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:8025
+iniciar fastcgi-mono-server4 fastcgi-mono-server4 /applications=/:$raiz/004_ObroLorBackofficeWeb/src /socket=tcp:127.0.0.1:9000
+nginx -p "$raiz/" -e run/nginx-error.log -c config/nginx.conf
+
+# A primeira requisição compila as páginas; espera a tela de login responder.
+for i in $(seq 1 120); do
+  python3 -c "import urllib.request as u; u.build_opener(u.ProxyHandler({})).open('http://127.0.0.1:8080/Login', timeout=60)" 2>/dev/null && break
+  [ "$i" = 120 ] && { echo "O site não respondeu; veja run/fastcgi-mono-server4.log" >&2; exit 1; }
+  sleep 1
+done
+echo "Back office em http://127.0.0.1:8080/ (e-mails em run/aiosmtpd.log; pare com bash scripts/stop.sh)"
