@@ -7,7 +7,6 @@ using System.CodeDom.Compiler;
 using System.IO;
 using System.Linq;
 using System.Web.Compilation;
-using Unity;
 
 namespace Microsoft.AspNet.WebFormsDependencyInjection.Unity
 {
@@ -18,15 +17,15 @@ namespace Microsoft.AspNet.WebFormsDependencyInjection.Unity
             foreach (CodeTypeDeclaration classe in compileUnit.Namespaces.Cast<CodeNamespace>().SelectMany(n => n.Types.Cast<CodeTypeDeclaration>()))
             {
                 var tipoBase = classe.BaseTypes.Count > 0 ? BuildManager.GetType(classe.BaseTypes[0].BaseType, false) : null;
-                if (tipoBase == null || tipoBase.IsInterface || tipoBase.GetConstructor(System.Type.EmptyTypes) != null)
+                if (tipoBase == null || tipoBase.GetConstructor(System.Type.EmptyTypes) != null)
                     continue;
 
+                // (T)UnityAdapter.Container.Resolve(typeof(T), null) for each parameter T.
                 var container = new CodePropertyReferenceExpression(new CodeTypeReferenceExpression(typeof(UnityAdapter)), nameof(UnityAdapter.Container));
                 foreach (CodeConstructor construtor in classe.Members.OfType<CodeConstructor>())
                     foreach (var parametro in tipoBase.GetConstructors()[0].GetParameters())
-                        construtor.BaseConstructorArgs.Add(new CodeCastExpression(parametro.ParameterType,
-                            new CodeMethodInvokeExpression(new CodeTypeReferenceExpression(typeof(UnityContainerExtensions)), nameof(UnityContainerExtensions.Resolve),
-                                container, new CodeTypeOfExpression(parametro.ParameterType))));
+                        construtor.BaseConstructorArgs.Add(new CodeCastExpression(parametro.ParameterType, new CodeMethodInvokeExpression(container, "Resolve",
+                            new CodeTypeOfExpression(parametro.ParameterType), new CodePrimitiveExpression(null))));
             }
 
             base.GenerateCodeFromCompileUnit(compileUnit, writer, options);
