@@ -27,8 +27,8 @@ fi
 
 # Cada processo grava seu pid em run/<nome>.pid; o nome aparece na linha de comando (stop.sh confere).
 iniciar() { nome=$1; shift; setsid "$@" >> run/$nome.log 2>&1 < /dev/null & echo $! > run/$nome.pid; }
-[ -f stubs/RecargaParceiro/servidor.py ] && iniciar RecargaParceiro python3 stubs/RecargaParceiro/servidor.py 8082
-[ -f stubs/BigPag/servidor.py ] && iniciar BigPag python3 stubs/BigPag/servidor.py 8083 stubs/BigPag/pagamentos.json
+iniciar RecargaParceiro python3 stubs/RecargaParceiro/recarga_parceiro.py 8082
+iniciar BigPag python3 stubs/BigPag/bigpag.py stubs/BigPag/pagamentos.json 8083
 PYTHONUNBUFFERED=1 iniciar aiosmtpd /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:8025
 iniciar fastcgi-mono-server4 fastcgi-mono-server4 "/applications=/:$raiz/004_ObroLorBackofficeWeb/src" /socket=tcp:127.0.0.1:9000
 nginx -p "$raiz/" -e run/nginx-error.log -c config/nginx.conf
