@@ -1,0 +1,33 @@
+using System;
+using System.Data;
+using Dapper;
+using ObroLor.Backoffice.Business.Contracts;
+using ObroLor.Backoffice.Business.Entities;
+
+namespace ObroLor.Backoffice.Data.Repository
+{
+    /// <summary>
+    /// Pagamentos PIX das vendas do aplicativo (RECPOS_RECARGA_PIX).
+    /// </summary>
+    public class TransacaoAppPixRepository : RepositorioBase, ITransacaoAppPixRepository
+    {
+        public TransacoesAppPix Obter(decimal transacao_Id)
+        {
+            IDbConnection conexao = ObterConexao();
+            try
+            {
+                string comando = "SELECT RECARGA_PIX_ID, TRANSACAO_ID, INTEGRACAO_ID, TX_ID FROM RECPOS_RECARGA_PIX WHERE TRANSACAO_ID = :transacao_Id";
+                return conexao.QueryFirstOrDefault<TransacoesAppPix>(comando, new { transacao_Id });
+            }
+            catch (Exception erro)
+            {
+                throw new Exception(erro.Message);
+            }
+            finally
+            {
+                conexao.Close();
+                conexao.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using ObroLor.Backoffice.Business.Entities;
+
+namespace ObroLor.Backoffice.Business.Contracts
+{
+    public interface ITransacaoTefRepository
+    {
+        /// <summary>
+        /// O pagamento da venda, ou null.
+        /// </summary>
+        TransacoesTef Obter(decimal transacao_Id);
+    }
+}
