@@ -15,8 +15,6 @@ namespace ObroLor.Backoffice.Business.Services
         }
 
         public IEnumerable<Caixas> Obter(DateTime dataIni, DateTime dataFin, string agenteTipos, string agentes, string usuarios, int? situacao)
-        {
-            return _repositorio.Obter(dataIni, dataFin, agenteTipos, agentes, usuarios, situacao);
-        }
+            => _repositorio.Obter(dataIni, dataFin, agenteTipos, agentes, usuarios, situacao);
     }
 }

@@ -15,8 +15,6 @@ namespace ObroLor.Backoffice.Business.Services
         }
 
         public IEnumerable<CaixasTitulos> Obter(DateTime dataGerIni, DateTime dataGerFin, DateTime dataVencIni, DateTime dataVencFin, string agenteTipos, string agentes, int? pago, int? vencido)
-        {
-            return _repositorio.Obter(dataGerIni, dataGerFin, dataVencIni, dataVencFin, agenteTipos, agentes, pago, vencido);
-        }
+            => _repositorio.Obter(dataGerIni, dataGerFin, dataVencIni, dataVencFin, agenteTipos, agentes, pago, vencido);
     }
 }

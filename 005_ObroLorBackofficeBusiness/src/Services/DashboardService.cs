@@ -14,9 +14,6 @@ namespace ObroLor.Backoffice.Business.Services
             _repositorio = repositorio;
         }
 
-        public IEnumerable<DashboardDispositivoDto> DadosDispositivos()
-        {
-            return _repositorio.DadosDispositivos(DateTime.Today);
-        }
+        public IEnumerable<DashboardDispositivoDto> DadosDispositivos() => _repositorio.DadosDispositivos(DateTime.Today);
     }
 }

@@ -12,9 +12,6 @@ namespace ObroLor.Backoffice.Business.Services
             _repositorio = repositorio;
         }
 
-        public TransacoesPix Obter(decimal transacao_Id)
-        {
-            return _repositorio.Obter(transacao_Id);
-        }
+        public TransacoesPix Obter(decimal transacao_Id) => _repositorio.Obter(transacao_Id);
     }
 }

@@ -23,15 +23,10 @@ namespace ObroLor.Backoffice.Business.Services
             _recargaParceiroAPI = recargaParceiroAPI;
         }
 
-        public TransacoesCT Obter(decimal id)
-        {
-            return _transacaoRepository.Obter(id).FirstOrDefault();
-        }
+        public TransacoesCT Obter(decimal id) => _transacaoRepository.Obter(id).FirstOrDefault();
 
         public IEnumerable<TransacoesCT> Obter(DateTime dataIni, DateTime dataFin, int? canal, string agenteTipos, string agentes, string dispositivos, string usuarios, string meiosPagamento, int? situacao, int? reembolso)
-        {
-            return _transacaoRepository.Obter(dataIni, dataFin, canal, agenteTipos, agentes, dispositivos, usuarios, meiosPagamento, situacao, reembolso);
-        }
+            => _transacaoRepository.Obter(dataIni, dataFin, canal, agenteTipos, agentes, dispositivos, usuarios, meiosPagamento, situacao, reembolso);
 
         /// <summary>
         /// Cancela no parceiro as recargas dos cartões da venda e só então grava o reembolso. Uma
@@ -51,7 +46,7 @@ namespace ObroLor.Backoffice.Business.Services
             _recargaParceiroAPI.CancelarRecarga(new RecargaRequest
             {
                 TransacaoId = id,
-                Cartoes = cartoes.Select(t => new RecargaCartaoRequest { NumeroCT = t.NumeroCT, Valor = t.Valor }).ToList()
+                Cartoes = cartoes.Select(t => new RecargaCartaoRequest { NumeroCT = t.NumeroCT, Valor = t.Valor })
             });
 
             _reembolsoRepository.Incluir(new TransacoesReembolso
