@@ -64,7 +64,7 @@ namespace Utils.Classes
         /// Mostra um alert no navegador ao fim da carga da página; dentro de um UpdatePanel o script
         /// vai pelo ScriptManager.
         /// </summary>
-        public static void Alerta(Control controle, string mensagem)
+        public static void Alerta(this Control controle, string mensagem)
         {
             RegistraScript(controle, "alert('" + HttpUtility.JavaScriptStringEncode(mensagem) + "');");
         }
@@ -88,7 +88,7 @@ namespace Utils.Classes
                 controle.Page.ClientScript.RegisterStartupScript(controle.GetType(), chave, script, true);
         }
 
-        public static string MensagemErro(Exception erro)
+        public static string MensagemErro(this Exception erro)
         {
             return "Ocorreu um erro: " + erro.Message;
         }

@@ -9,7 +9,6 @@ using System.Web.UI;
 using DevExpress.Web;
 using ObroLor.Backoffice.Business.Contracts;
 using ObroLor.Backoffice.Business.Entities;
-using ObroLor.Backoffice.Business.Filters;
 using ObroLor.Backoffice.Business.Enums;
 using ObroLor.Backoffice.Core.Exceptions;
 using ObroLor.Backoffice.Web.Classes;

@@ -1,5 +1,4 @@
 using DevExpress.Web;
-using ObroLor.Backoffice.Web.Properties;
 using System;
 using System.Web;
 using System.Web.Security;

@@ -5,8 +5,6 @@ using System.Web.UI;
 using System.Data;
 using System.Text;
 using System.Net.Mail;
-using ObroLor.Backoffice.Core.Classes;
-using ObroLor.Backoffice.Integration.Utils;
 using ObroLor.Backoffice.Web.Library.Dev;
 using ObroLor.Backoffice.Web.Classes;
 using DevExpress.Web;
@@ -14,7 +12,6 @@ using Utils.Classes;
 using ObroLor.Backoffice.Business.Contracts;
 using ObroLor.Backoffice.Business.Entities;
 using System.Linq;
-using ObroLor.Backoffice.Data.Repositories;
 
 namespace ObroLor.Backoffice.Web.Pages.Movimento
 {

@@ -1,4 +1,3 @@
-using ObroLor.Backoffice.Business.Classes;
 using ObroLor.Backoffice.Business.Contracts;
 using ObroLor.Backoffice.Business.Entities;
 using ObroLor.Backoffice.Business.Enums;

@@ -1,0 +1,9 @@
+using System;
+using System.Web.UI;
+
+namespace ObroLor.Backoffice.Web.UserControls
+{
+    public partial class Search : UserControl
+    {
+    }
+}
