@@ -16,13 +16,14 @@ if [ ! -f $dll ] || [ -n "$(find . \( -name bin -o -name obj -o -name run \) -pr
   touch -c $dll
 fi
 
-# Cria o banco obrolor a partir dos scripts SQL (ordem de nome), se ainda não existe.
+# Cria o banco do Web.config a partir dos scripts SQL (ordem de nome), se ainda não existe.
+banco=$(grep -o 'Database=[A-Za-z0-9_]*' 004_ObroLorBackofficeWeb/src/Web.config | cut -d= -f2)
 export PGPASSWORD=obrolor
 psql="psql -h 127.0.0.1 -U obrolor -v ON_ERROR_STOP=1 -q"
-if [ -z "$($psql -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname = 'obrolor'")" ]; then
-  $psql -d postgres -c "CREATE DATABASE obrolor"
+if [ -z "$($psql -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname = '$banco'")" ]; then
+  $psql -d postgres -c "CREATE DATABASE $banco"
   arquivos=(); for f in 002_ObroLorBackofficeDataRepository/sql/*.sql; do arquivos+=(-f "$f"); done
-  $psql -1 -d obrolor "${arquivos[@]}" || { $psql -d postgres -c "DROP DATABASE obrolor"; exit 1; }
+  $psql -1 -d $banco "${arquivos[@]}" || { $psql -d postgres -c "DROP DATABASE $banco"; exit 1; }
 fi
 
 # Cada processo grava seu pid em run/<nome>.pid; o nome aparece na linha de comando (stop.sh confere).
