@@ -1,5 +1,6 @@
 // Stands in for the DevExpress ASP.NET menu (not served by any registry): items as buttons that post
-// back and raise ItemClick, links for items with NavigateUrl, and item templates in the control tree.
+// back and raise ItemClick (data-name holds the item's Name), links for items with NavigateUrl, and
+// item templates in the control tree.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -38,7 +39,7 @@ namespace DevExpress.Web
             {
                 if (item.Conteiner != null) item.Conteiner.RenderControl(w);
                 else if (item.NavigateUrl != null) w.Write("<a href=\"" + Cod(ResolveUrl(item.NavigateUrl)) + "\">" + Cod(item.Text) + "</a>");
-                else w.Write("<button type=\"button\" onclick=\"" + PostBack(todos.IndexOf(item).ToString()) + "\"" + (item.Enabled ? "" : " disabled") + ">" + Cod(item.Text) + "</button>");
+                else w.Write("<button type=\"button\" onclick=\"" + PostBack(todos.IndexOf(item).ToString()) + "\" data-name=\"" + Cod(item.Name) + "\"" + (item.Enabled ? "" : " disabled") + ">" + Cod(item.Text) + "</button>");
                 if (item.Items.Count > 0)
                 {
                     w.Write(" <span>[ ");

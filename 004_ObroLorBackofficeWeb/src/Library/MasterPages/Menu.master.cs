@@ -44,6 +44,12 @@ namespace ObroLor.Backoffice.Web.Library.MasterPages
             // bool makes the cast throw.
             NavigationPanel.ClientVisible = this.Session["NavigationPanel"] != null ? (bool)this.Session["NavigationPanel"] : true;
 
+            // Days left on the licence: Login stores them only when 30 or fewer.
+            object diasLicenca = SessionsRep.GetSession(Page, Sessoes.NumDias_Expiracao);
+            MenuItem licenca = menu.Items.FindByName("Licenca");
+            licenca.Visible = diasLicenca != null;
+            licenca.Text = "A licença expira em " + diasLicenca + " dia(s)";
+
             UpdateUserInfo();
         }
         protected void UpdateUserInfo()
