@@ -27,14 +27,15 @@ namespace ObroLor.Backoffice.Tests.Web
 
         /// <summary>
         /// Posta o formulário da página com os valores dados. Um alvo que é botão de envio vai como campo;
-        /// os outros, como __EVENTTARGET com o argumento. Valor null tira o campo (caixa desmarcada).
+        /// os outros, como __EVENTTARGET com o argumento. Valor null tira o campo (caixa desmarcada); numa
+        /// lista (select), o valor é o texto da opção.
         /// </summary>
         public Pagina Postback(Pagina pagina, string alvo, string argumento, params (string Id, string Valor)[] campos)
         {
             var dados = pagina.Campos();
             foreach (var campo in campos)
                 if (campo.Valor == null) dados.Remove(pagina.Nome(campo.Id));
-                else dados[pagina.Nome(campo.Id)] = campo.Valor;
+                else dados[pagina.Nome(campo.Id)] = pagina.Opcao(pagina.Nome(campo.Id), campo.Valor);
             var nome = pagina.Nome(alvo);
             var botao = Regex.Matches(pagina.Html, "<input[^>]*>").Cast<Match>().Select(m => m.Value)
                 .FirstOrDefault(m => Pagina.Atributo(m, "type") == "submit" && Pagina.Atributo(m, "name") == nome);
@@ -69,7 +70,8 @@ namespace ObroLor.Backoffice.Tests.Web
                 if ((int)resposta.StatusCode / 100 != 3)
                 {
                     if (!resposta.IsSuccessStatusCode)
-                        throw new HttpRequestException((int)resposta.StatusCode + " em " + pedido.RequestUri + ": " + Regex.Match(html, "<title>([^<]*)").Groups[1].Value.Trim());
+                        throw new HttpRequestException((int)resposta.StatusCode + " em " + pedido.RequestUri + ": "
+                            + HttpUtility.HtmlDecode(Regex.Match(html, "exceptionMessage\">([^<]*)|<title>([^<]*)").Value.Split('>')[1]).Trim());
                     return new Pagina(pedido.RequestUri, html);
                 }
                 pedido = new HttpRequestMessage(HttpMethod.Get, new Uri(pedido.RequestUri, resposta.Headers.Location));
@@ -109,6 +111,14 @@ namespace ObroLor.Backoffice.Tests.Web
         internal string Nome(string id) =>
             Regex.Matches(Html, "(?:name=\"|__doPostBack\\((?:'|&#39;))([^\"'&]*)").Cast<Match>().Select(m => m.Groups[1].Value)
                 .FirstOrDefault(n => n == id || n.EndsWith("$" + id)) ?? id;
+
+        /// <summary>Valor postado da opção de texto dado, se o campo é uma lista; senão, o próprio texto.</summary>
+        internal string Opcao(string nome, string texto)
+        {
+            var lista = Regex.Match(Html, "<select[^>]*name=\"" + Regex.Escape(nome) + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline);
+            var opcao = Regex.Match(lista.Groups[1].Value, "<option value=\"([^\"]*)\"[^>]*>" + Regex.Escape(HttpUtility.HtmlEncode(texto)) + "</option>");
+            return opcao.Success ? opcao.Groups[1].Value : texto;
+        }
 
         /// <summary>Campos que o formulário posta: entradas (caixas só marcadas), textos e listas.</summary>
         internal Dictionary<string, string> Campos()
