@@ -42,8 +42,8 @@ namespace ObroLor.Backoffice.Web.Classes
         }
         public static object GetSession(Page pagina, Sessoes sessao)
         {
-            // Untyped read with the same expiry check; a missing key returns null.
-            return GetSession<object>(pagina, sessao);
+            // Untyped read with no expiry check; a missing key returns null.
+            return pagina.Session[sessao.ToString()];
         }
     }
 

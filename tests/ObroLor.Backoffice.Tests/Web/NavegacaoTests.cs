@@ -31,7 +31,7 @@ namespace ObroLor.Backoffice.Tests.Web
 
             var navegador = site.Entrar();
             navegador.Cookies.GetCookies(new Uri(SiteFixture.Endereco))["ASP.NET_SessionId"].Expired = true;
-            var pagina = navegador.Abrir("/Dispositivo");
+            var pagina = navegador.Abrir("/Home");
             Assert.Equal("/SessaoExpirada", pagina.Url.AbsolutePath);
             Assert.Equal("", pagina.Valor("txtLogin"));
         }
