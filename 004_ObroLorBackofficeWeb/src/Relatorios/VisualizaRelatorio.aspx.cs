@@ -6,6 +6,7 @@ using DevExpress.XtraReports.Web;
 using ObroLor.Backoffice.Business.Entities;
 using ObroLor.Backoffice.Web.Relatorios.Caixa;
 using ObroLor.Backoffice.Web.Relatorios.Caixa.Titulo;
+using ObroLor.Backoffice.Web.Relatorios.Conciliacao;
 using ObroLor.Backoffice.Web.Relatorios.Movimento;
 using ObroLor.Backoffice.Web.Relatorios.Transacao;
 using Utils.Classes;
@@ -56,6 +57,15 @@ namespace ObroLor.Backoffice.Web.Relatorios
                                NomeUsuarioLogado, Session["XTRAREPORTS_FILTRO"].ToString());
 
                     DV.OpenReport(relContaCorrente);
+
+                    break;
+                case "REL_CONCILIACAO":
+
+                    var relConciliacao = new RelConciliacao((List<Conciliacoes>)Session["XTRAREPORTS_DS"],
+                        "Conciliação de Pagamentos",
+                               NomeUsuarioLogado, Session["XTRAREPORTS_FILTRO"].ToString());
+
+                    DV.OpenReport(relConciliacao);
 
                     break;
             }

@@ -299,6 +299,25 @@ namespace ObroLor.Backoffice.Web.Pages.Conciliacao
 
         private void Imprimir()
         {
+            try
+            {
+                if (Pagamentos.Count > 0)
+                {
+                    Session.Add("XTRAREPORTS_CLASSE", "REL_CONCILIACAO");
+                    Session.Add("XTRAREPORTS_DS", Pagamentos);
+                    Session.Add("XTRAREPORTS_FILTRO", "Período: " + Convert.ToDateTime(txtDataIni.Value).ToString("dd/MM/yyyy HH:mm:ss") + " Até: " + (txtDataFin.Text != string.Empty ? Convert.ToDateTime(txtDataFin.Value).ToString("dd/MM/yyyy HH:mm:ss") : DateTime.Today.AddHours(23).AddMinutes(59).AddSeconds(59).ToString("dd/MM/yyyy HH:mm:ss")));
+
+                    Response.Redirect(Utilitarios.Redirecionar(PaginaRelatorio, AcoesPagina.Consulta, "UrlOrigem", PaginaLocal));
+                }
+                else
+                {
+                    Utilitarios.Alerta(PageToolbar, "Nenhum pagamento encontrado!");
+                }
+            }
+            catch (Exception ex)
+            {
+                Utilitarios.Alerta(PageToolbar, Utilitarios.MensagemErro(ex));
+            }
         }
 
         #endregion
