@@ -267,7 +267,7 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Usuario
                 {
                     _agenteUsuarioService.Incluir(entidade);
                     Dados.Add(entidade);
-                    Id = entidade.Agente_Id;
+                    Id = entidade.Usuario_Id;
                 }
                 else if (Utilitarios.GetAcao() == AcoesPagina.Alterar) 
                 {
