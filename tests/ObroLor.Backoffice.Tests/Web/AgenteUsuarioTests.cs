@@ -18,10 +18,6 @@ namespace ObroLor.Backoffice.Tests.Web
             this.site = site;
         }
 
-        /// <summary>Valor postado da opção de texto dado de uma lista.</summary>
-        public static string Opcao(Pagina pagina, string texto) =>
-            Regex.Match(pagina.Html, "<option value=\"(\\d+)\"[^>]*>" + Regex.Escape(texto) + "<").Groups[1].Value;
-
         /// <summary>Texto da linha da grade que está em foco.</summary>
         public static string Focada(Pagina pagina) =>
             Regex.Match(pagina.Html, "<tr data-i=\"\\d+\"[^>]*background:#cde[^>]*>(.*?)</tr>").Groups[1].Value;
@@ -47,12 +43,12 @@ namespace ObroLor.Backoffice.Tests.Web
             Usuario("H9 De Outro", "90512340315", "outro@h9.local", "65900000003", Agente("H9 Beta"));
             var navegador = site.Entrar();
             var lista = navegador.Abrir("/UsuarioAgente");
-            lista = navegador.Clicar(lista, "PageToolbar", "Atualizar", ("ddlIdAgente", Opcao(lista, "H9 Alfa")));
+            lista = navegador.Clicar(lista, "PageToolbar", "Atualizar", ("ddlIdAgente", "H9 Alfa"));
             Assert.DoesNotContain("H9 De Outro", lista.Html);
             Assert.Equal(new[] { "Nenhum registro selecionado" }, navegador.Clicar(lista, "PageToolbar", "Alterar").Alertas);
 
             var form = navegador.Clicar(lista, "PageToolbar", "Incluir");
-            var agente = ("ddlIdAgente", Opcao(form, "H9 Alfa"));
+            var agente = ("ddlIdAgente", "H9 Alfa");
             form = navegador.Clicar(form, "menuToolbar", "SalvarNovo", agente, ("txtNome", "H9 Um"), ("txtCPF", "90512340153"),
                 ("txtEmail", "um@h9.local"), ("txtFoneCel", "65900000001"));
             Assert.Equal(("/UsuarioAgente/Form", "", "H9 Um"), (form.Url.AbsolutePath, form.Valor("txtNome"), Nome("90512340153")));
@@ -89,7 +85,7 @@ namespace ObroLor.Backoffice.Tests.Web
                 ("90512340404", "existe@h9.local", "65900000005", "E-mail"),
                 ("90512340404", "novo@h9.local", "65900000004", "Celular") })
             {
-                var pagina = navegador.Clicar(form, "menuToolbar", "SalvarVoltar", ("ddlIdAgente", Opcao(form, "H9 Gama")), ("txtNome", "H9 Recusado"),
+                var pagina = navegador.Clicar(form, "menuToolbar", "SalvarVoltar", ("ddlIdAgente", "H9 Gama"), ("txtNome", "H9 Recusado"),
                     ("txtCPF", cpf), ("txtEmail", email), ("txtFoneCel", celular));
                 Assert.Equal(new[] { "Já existe um usuário cadastrado com o " + campo + " informado!" }, pagina.Alertas);
             }
@@ -102,7 +98,7 @@ namespace ObroLor.Backoffice.Tests.Web
             Usuario("H9 Senha", "90512340587", "senha@h9.local", "65900000006", Agente("H9 Delta"));
             var navegador = site.Entrar();
             var lista = navegador.Abrir("/UsuarioAgente");
-            lista = navegador.Clicar(lista, "PageToolbar", "Atualizar", ("ddlIdAgente", Opcao(lista, "H9 Delta")));
+            lista = navegador.Clicar(lista, "PageToolbar", "Atualizar", ("ddlIdAgente", "H9 Delta"));
             Assert.Equal(new[] { "Senha Redefinida com sucesso! Foi enviado um e-mail para senha@h9.local" },
                 navegador.Clicar(lista, "PageToolbar", "Senha").Alertas);
 

@@ -25,10 +25,10 @@ namespace ObroLor.Backoffice.Tests.Web
             Assert.Equal(new[] { "Nenhum registro selecionado" }, navegador.Clicar(lista, "PageToolbar", "Excluir").Alertas);
 
             var form = navegador.Clicar(lista, "PageToolbar", "Incluir");
-            form = navegador.Clicar(form, "menuToolbar", "SalvarNovo", ("ddlTipoDispositivo", Opcao(form, "POS")), ("txtSerial", "H9-1"), ("txtDescricao", "H9 Disp Um"));
+            form = navegador.Clicar(form, "menuToolbar", "SalvarNovo", ("ddlTipoDispositivo", "POS"), ("txtSerial", "H9-1"), ("txtDescricao", "H9 Disp Um"));
             Assert.Equal(("/Dispositivo/Form", "", "H9 Disp Um"), (form.Url.AbsolutePath, form.Valor("txtSerial"), Descricao("H9-1")));
 
-            lista = navegador.Clicar(form, "menuToolbar", "SalvarVoltar", ("ddlTipoDispositivo", Opcao(form, "Celular")), ("txtSerial", "H9-2"),
+            lista = navegador.Clicar(form, "menuToolbar", "SalvarVoltar", ("ddlTipoDispositivo", "Celular"), ("txtSerial", "H9-2"),
                 ("txtDescricao", "H9 Disp Dois"), ("txtTempoSessao", "9"));
             Assert.Contains("H9 Disp Dois", Focada(lista));
             Assert.Contains("H9 Disp Um", lista.Html);
@@ -60,7 +60,7 @@ namespace ObroLor.Backoffice.Tests.Web
             var recusa = new[] { "Já existe um dispositivo cadastrado com esse serial!." };
 
             var form = navegador.Clicar(lista, "PageToolbar", "Incluir");
-            Assert.Equal(recusa, navegador.Clicar(form, "menuToolbar", "SalvarVoltar", ("ddlTipoDispositivo", Opcao(form, "POS")),
+            Assert.Equal(recusa, navegador.Clicar(form, "menuToolbar", "SalvarVoltar", ("ddlTipoDispositivo", "POS"),
                 ("txtSerial", "H9-S1"), ("txtDescricao", "H9 Novo")).Alertas);
 
             var linha = Regex.Match(lista.Html, "<tr data-i=\"(\\d+)\"[^>]*>(?:(?!</tr>).)*>H9-S2<").Groups[1].Value;
