@@ -17,7 +17,7 @@ from http.server import BaseHTTPRequestHandler, HTTPServer
 from urllib.parse import urlsplit
 
 with open(os.path.join(os.path.dirname(os.path.abspath(__file__)), "enderecos.json"), encoding="utf-8") as f:
-    ENDERECOS = {e["cep"].replace("-", ""): e for e in json.load(f)}
+    ENDERECOS = {e["cep"].replace("-", ""): e for e in json.load(f)["enderecos"]}
 
 
 class ViaCep(BaseHTTPRequestHandler):
