@@ -102,7 +102,10 @@ namespace DevExpress.Web
         public int CollapseAtWindowInnerWidth { get; set; }
     }
 
-    /// <summary>Panes side by side (Horizontal) or stacked (Vertical); a pane without Size takes the rest.</summary>
+    /// <summary>
+    /// Panes side by side (Horizontal) or stacked (Vertical); a pane without Size takes the rest, and a
+    /// stacked one at least its content's height (the splitter has no height of its own to share).
+    /// </summary>
     public class ASPxSplitter : ASPxWebControl
     {
         public SplitterPaneCollection Panes { get; } = new SplitterPaneCollection();
@@ -115,7 +118,8 @@ namespace DevExpress.Web
             w.Write("<div style=\"display:flex;flex-direction:" + (Orientation == Orientation.Vertical ? "column" : "row") + "\">");
             foreach (var pane in Panes.Where(p => p.Visible))
             {
-                w.Write("<div style=\"overflow:auto;flex:" + (pane.Size.IsEmpty ? "1 1 0" : "0 0 " + pane.Size.ToString(CultureInfo.InvariantCulture)) + "\">");
+                w.Write("<div style=\"overflow:auto;flex:" + (!pane.Size.IsEmpty ? "0 0 " + pane.Size.ToString(CultureInfo.InvariantCulture)
+                    : Orientation == Orientation.Vertical ? "1 1 auto" : "1 1 0") + "\">");
                 foreach (var c in pane.ContentCollection) c.RenderControl(w);
                 w.Write("</div>");
             }
