@@ -109,7 +109,8 @@ namespace DevExpress.Web
     public enum GridLookupSelectionMode { Single, Multiple }
 
     /// <summary>
-    /// Rows with a radio button (Single) or check boxes (Multiple) in a drop-down; Text and Value hold
+    /// Rows with a radio button (Single) or check boxes (Multiple) in a drop-down laid over the page
+    /// (so a filter pane of fixed height does not clip it); Text and Value hold
     /// the chosen rows' keys joined by commas, and are empty or null when no row is chosen.
     /// </summary>
     public class ASPxGridLookup : ASPxButtonEditBase
@@ -145,10 +146,10 @@ namespace DevExpress.Web
             var escolhidas = linhas.Where(l => chaves.Contains(Chave(l))).ToList();
             var primeira = Columns.FirstOrDefault(c => c.Visible);
             return "<details id=\"" + ClientID + "_I\"><summary>" + (escolhidas.Count == 0 ? "(nenhum)" : Cod(string.Join(", ", escolhidas.Select(l => primeira?.Texto(l) ?? Chave(l)))))
-                + "</summary>" + Tabela(new[] { "" }.Concat(Columns.Where(c => c.Visible).Select(c => Cod(c.Caption ?? c.FieldName))),
+                + "</summary><div style=\"position:absolute;z-index:10;background:#fff\">" + Tabela(new[] { "" }.Concat(Columns.Where(c => c.Visible).Select(c => Cod(c.Caption ?? c.FieldName))),
                     linhas.Select(l => new[] { "<input type=\"" + (SelectionMode == GridLookupSelectionMode.Multiple ? "checkbox" : "radio") + "\" name=\"" + UniqueID
                         + "\" value=\"" + Cod(Chave(l)) + "\"" + (escolhidas.Contains(l) ? " checked" : "") + (Editavel ? "" : " disabled") + AoMudarScript + "/>" }
-                        .Concat(Columns.Where(c => c.Visible).Select(c => Cod(c.Texto(l)))))) + "</details>";
+                        .Concat(Columns.Where(c => c.Visible).Select(c => Cod(c.Texto(l)))))) + "</div></details>";
         }
     }
 }
