@@ -52,6 +52,8 @@ namespace ObroLor.Backoffice.Tests.Web
             form = navegador.Clicar(form, "menuToolbar", "SalvarNovo", agente, ("txtNome", "H9 Um"), ("txtCPF", "90512340153"),
                 ("txtEmail", "um@h9.local"), ("txtFoneCel", "65900000001"));
             Assert.Equal(("/UsuarioAgente/Form", "", "H9 Um"), (form.Url.AbsolutePath, form.Valor("txtNome"), Nome("90512340153")));
+            Assert.Equal(new[] { "Já existe um usuário cadastrado com o CPF/CNPJ informado!" }, navegador.Clicar(form, "menuToolbar", "SalvarVoltar", agente,
+                ("txtNome", "H9 Repetido"), ("txtCPF", "90512340153"), ("txtEmail", "repetido@h9.local"), ("txtFoneCel", "65900000007")).Alertas);
 
             lista = navegador.Clicar(form, "menuToolbar", "SalvarVoltar", agente, ("txtNome", "H9 Dois"), ("txtCNPJ", "90512340000194"),
                 ("txtEmail", "dois@h9.local"), ("txtFoneCel", "65900000002"));

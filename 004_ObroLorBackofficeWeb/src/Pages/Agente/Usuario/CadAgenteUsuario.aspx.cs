@@ -129,6 +129,7 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Usuario
             {
                 this.CarregarAgentes();
 
+                Id = null;
                 chAtivo.Checked = true;
 
                 ddlIdAgente.Focus();
