@@ -272,22 +272,23 @@ namespace Utils.Classes
                                 ((ConsultaBase)pagina).PermiteExcluir = dtPermissoes.Rows[i]["PERMITEEXC"].ToString() == "1";
                                 ((ConsultaBase)pagina).PermiteVisualizar = dtPermissoes.Rows[i]["PERMITEVIS"].ToString() == "1";
                             }
-                            // Stopping here also skips any type 2 rows that come later, so button
-                            // rows must precede the page row to be collected.
-                            break;
+                            // This row is not a button row; the scan goes on so that type 2 rows
+                            // after it are collected too.
+                            continue;
                         }
                     }
                 }
 
-                // Buttons are assigned through a cast, so this throws when the page is not a
-                // ConsultaBase.
                 if (dtPermissoes.Rows[i]["URL"].ToString() != String.Empty &&
                 dtPermissoes.Rows[i]["TIPOOBJ"].ToString() == "2" && dtPermissoes.Rows[i]["NOMEOBJ"].ToString() != String.Empty && pagina.Page.Request.FilePath.ToString().ToLower().Contains(dtPermissoes.Rows[i]["URL"].ToString().ToLower()))
                 {
                     BotaoAcao obj = new BotaoAcao();
                     obj.nomeBotao = dtPermissoes.Rows[i]["NOMEOBJ"].ToString();
                     lstBotaoAcao.Add(obj);
-                    ((ConsultaBase)pagina).BotoesAcaoEspecifica = lstBotaoAcao;
+                    if (pagina is ConsultaBase)
+                        ((ConsultaBase)pagina).BotoesAcaoEspecifica = lstBotaoAcao;
+                    else if (pagina is CadastroBase)
+                        ((CadastroBase)pagina).BotoesAcaoEspecifica = lstBotaoAcao;
                 }
             }
 
@@ -315,8 +316,8 @@ namespace Utils.Classes
         /// <returns>returna as propriedades da página correspondente</returns>
         public static void ControlaAcesso(Page pagina, List<ItemAcesso> permissoes)
         {
-            // List-based variant; unlike the DataTable one it keeps scanning after a match, also
-            // handles CadastroBase, and shows an alert instead of signing out.
+            // List-based variant; unlike the DataTable one it also sets CadastroBase's allow flags,
+            // and shows an alert instead of signing out.
             bool paginaPermitida = false;//a página por padrão é inválida
 
             List<BotaoAcao> lstBotaoAcao = new List<BotaoAcao>();

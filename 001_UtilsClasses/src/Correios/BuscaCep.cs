@@ -17,7 +17,8 @@ namespace Utils.Classes.Correios
 
             // DownloadString throws WebException on network or HTTP failure. This method does not
             // catch it.
-            var json = new WebClient { Encoding = Encoding.UTF8 }.DownloadString(link);
+            string json;
+            using (var cliente = new WebClient { Encoding = Encoding.UTF8 }) json = cliente.DownloadString(link);
 
             var endereco = JsonConvert.DeserializeObject<Endereco>(json);
 

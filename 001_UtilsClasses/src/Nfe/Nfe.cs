@@ -5,8 +5,9 @@ using System.Xml.Serialization;
 namespace Utils.Classes.Nfe
 {
     /// <summary>
-    /// Maps one product item. Value-type members such as CEST, EXTIPI, CFOP and nItemPed are always
-    /// written by XmlSerializer, so an unset one is emitted as 0 rather than being left out.
+    /// Maps one product item. Value-type members such as CFOP and nItemPed are always written by
+    /// XmlSerializer, so an unset one is emitted as 0 rather than being left out; CEST and EXTIPI
+    /// are text, which keeps leading zeros and leaves an unset one out.
     /// </summary>
     [Serializable]
     [XmlRoot("prod")]
@@ -27,17 +28,13 @@ namespace Utils.Classes.Nfe
         [XmlElement("NVE")]
         public string NVE { get; set; }
 
-        /// <summary>
-        /// An int cannot keep leading zeros, so a code that starts with 0 is serialized without
-        /// them.
-        /// </summary>
         [XmlElement("CEST")]
-        public int CEST { get; set; }
+        public string CEST { get; set; }
 
         [XmlElement("cBenef")]
         public string cBenef { get; set; }
         [XmlElement("EXTIPI")]
-        public int EXTIPI { get; set; }
+        public string EXTIPI { get; set; }
 
         [XmlElement("CFOP")]
         public int CFOP { get; set; }
@@ -114,12 +111,12 @@ namespace Utils.Classes.Nfe
         public decimal qLote { get; set; }
 
         /// <summary>
-        /// XmlSerializer writes DateTime with its time part, not as a bare date.
+        /// Written as a bare date (AAAA-MM-DD), as the invoice layout requires.
         /// </summary>
-        [XmlElement("dFab")]
+        [XmlElement("dFab", DataType = "date")]
         public DateTime dFab { get; set; }
 
-        [XmlElement("dVal")]
+        [XmlElement("dVal", DataType = "date")]
         public DateTime dVal { get; set; }
 
         [XmlElement("cAgreg")]

@@ -33,17 +33,18 @@ namespace ObroLor.Backoffice.Tests.Utils
 
             var produto = new Produto
             {
-                cProd = "P1", CFOP = 5102, qCom = 3, vProd = 30.9m,
+                cProd = "P1", CEST = "0123456", CFOP = 5102, qCom = 3, vProd = 30.9m,
                 Lotes = new List<Rastro> { new Rastro { nLote = "L1", qLote = 1, dFab = new DateTime(2024, 1, 10), dVal = new DateTime(2025, 1, 10) }, new Rastro { nLote = "L2" } }
             };
             var doc = new XmlDocument();
             doc.LoadXml(Serializar(produto));
             Assert.Equal("prod", doc.DocumentElement.Name);
-            Assert.Equal("0", doc.SelectSingleNode("/prod/CEST").InnerText);
+            Assert.Equal("0123456", doc.SelectSingleNode("/prod/CEST").InnerText);
+            Assert.Null(doc.SelectSingleNode("/prod/EXTIPI"));
             Assert.Equal("5102", doc.SelectSingleNode("/prod/CFOP").InnerText);
             Assert.Equal("30.9", doc.SelectSingleNode("/prod/vProd").InnerText);
             Assert.Equal(2, doc.SelectNodes("/prod/rastro").Count);
-            Assert.Equal("2024-01-10T00:00:00", doc.SelectSingleNode("/prod/rastro/dFab").InnerText);
+            Assert.Equal("2024-01-10", doc.SelectSingleNode("/prod/rastro/dFab").InnerText);
         }
     }
 }

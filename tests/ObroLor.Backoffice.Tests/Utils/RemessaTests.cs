@@ -73,6 +73,16 @@ namespace ObroLor.Backoffice.Tests.Utils
             Assert.Equal("AVENIDA PAULISTA, 1000", t.Substring(274, 40).TrimEnd());
             Assert.Equal("BELA VISTA  01310100SAO PAULO      SPAVALISTA LTDA", t.Substring(314, 50));
             Assert.Equal("20042405 000002", t.Substring(385));
+
+            // Com desconto, a data limite vai para o arquivo; o número do documento fica em 10 colunas.
+            transacao.LoadStruct(Cnab400, 0, 2, "12.345.678/0001-99", "123", "4567", "8", 0, "TIT1", "1234", 0, "109", "I", 1,
+                "DOCUMENTO-12345", new DateTime(2024, 4, 15), 150.75m, "341", 0, "01", "N", new DateTime(2024, 3, 15), "0", "0", 0, new DateTime(2024, 4, 10),
+                5m, 0, 0, 1, "123.456.789-09", "João da Silva", "Avenida Paulista, 1000", "Bela Vista", "01310-100", "São Paulo", "sp",
+                "Avalista Ltda", new DateTime(2024, 4, 20), 5, 2);
+            t = transacao.linha;
+            Assert.Equal(400, t.Length);
+            Assert.Equal("DOCUMENTO-150424", t.Substring(110, 16));
+            Assert.Equal("1004240000000000500", t.Substring(173, 19));
         }
     }
 }

@@ -81,6 +81,10 @@ namespace ObroLor.Backoffice.Tests.Utils
             Assert.Equal(2.50m, t._valorTarifaCobranca);
             Assert.Equal(100.50m, t._valorPago);
             Assert.Equal(new DateTime(2024, 3, 18), t._dataCredito);
+
+            // 000000: não houve crédito (entrada confirmada, por exemplo).
+            t.LoadStruct(Cnab400, Linha(108, "02150324", 152, "0000000010050", 175, "0", 240, "0", 253, "0", 266, "0", 295, "000000", 394, "000003"));
+            Assert.Null(t._dataCredito);
         }
 
         [Fact]

@@ -233,12 +233,12 @@ namespace Utils.Classes.Cobranca.Itau
                     // width the layout expects.
                     SB.Append(this._15codigoCarteira);
                     SB.Append(this._16codigoOcorrencia.ToString().PadLeft(2, '0'));
-                    SB.Append(this._17numeroDocumento.ToUpper().PadRight(10, ' '));
+                    SB.Append(this._17numeroDocumento.ToUpper().PadRight(10, ' ').Substring(0, 10));
                     SB.Append(this._18dataVenctoTitulo.ToString("ddMMyy"));
                     // The value is given in units and written in cents. For example, 150.75
-                    // becomes 15075, which is then padded to 0000000015075. Convert.ToInt32 rounds
-                    // any fraction past the cents and throws above about 21.4 million.
-                    SB.Append(Convert.ToInt32(this._19valorTitulo * 100).ToString().PadLeft(13, '0'));
+                    // becomes 15075, which is then padded to 0000000015075. Convert.ToInt64 rounds
+                    // any fraction past the cents.
+                    SB.Append(Convert.ToInt64(this._19valorTitulo * 100).ToString().PadLeft(13, '0'));
                     SB.Append(this._20codigoBanco.ToString().PadLeft(3, '0'));
                     SB.Append(this._21codigoAgenciaCobradora.ToString().PadLeft(5, '0'));
                     SB.Append(this._22especieTitulo.ToUpper().PadRight(2, ' '));
@@ -247,9 +247,8 @@ namespace Utils.Classes.Cobranca.Itau
                     SB.Append(this._25codInstrucao1.PadLeft(2, '0'));
                     SB.Append(this._26codInstrucao2.PadLeft(2, '0'));
                     SB.Append(Convert.ToInt32(this._27valorJurosDia * 100).ToString().PadLeft(13, '0'));
-                    // The discount limit date is always written as six zeros. The value in
-                    // _28dataLimiteDesconto is never printed.
-                    SB.Append("000000");
+                    // The discount limit date goes with a discount; with none it is six zeros.
+                    SB.Append(this._29valorDesconto > 0 ? this._28dataLimiteDesconto.ToString("ddMMyy") : "000000");
                     SB.Append(Convert.ToInt32(this._29valorDesconto * 100).ToString().PadLeft(13, '0'));
                     SB.Append(Convert.ToInt32(this._30valorIOF * 100).ToString().PadLeft(13, '0'));
                     SB.Append(Convert.ToInt32(this._31valorAbatimento * 100).ToString().PadLeft(13, '0'));
@@ -261,8 +260,8 @@ namespace Utils.Classes.Cobranca.Itau
                     SB.Append(this._35brancos.PadRight(10, ' '));
                     SB.Append(Utils.Classes.Utilitarios.RemoverAcentos(this._36enderecoLogradouroSacado).ToUpper().PadRight(40, ' ').Substring(0, 40));
                     SB.Append(Utils.Classes.Utilitarios.RemoverAcentos(this._37enderecoBairroSacado).ToUpper().PadRight(12, ' ').Substring(0, 12));
-                    // Only the hyphen is removed, so a CEP of 01310-100 becomes 01310100.
-                    SB.Append(this._38enderecoCEPSacado.Replace("-", "").PadLeft(8, '0').Substring(0, 8));
+                    // The dot and the hyphen are removed, so a CEP of 01.310-100 becomes 01310100.
+                    SB.Append(this._38enderecoCEPSacado.Replace(".", "").Replace("-", "").PadLeft(8, '0').Substring(0, 8));
                     SB.Append(Utils.Classes.Utilitarios.RemoverAcentos(this._39enderecoCidadeSacado).ToUpper().PadRight(15, ' ').Substring(0, 15));
                     SB.Append(this._40enderecoUFSacado.ToUpper().PadRight(2, ' '));
                     SB.Append(Utils.Classes.Utilitarios.RemoverAcentos(this._41nomeSacadorAvalista).ToUpper().PadRight(30, ' ').Substring(0, 30));

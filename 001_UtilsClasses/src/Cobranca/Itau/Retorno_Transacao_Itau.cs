@@ -162,7 +162,7 @@ namespace Utils.Classes.Cobranca.Itau
 
                         if (linha.Substring(295, 6) != "      ")
                         {
-                            if (linha.Substring(296, 6).Trim() != String.Empty)
+                            if (linha.Substring(295, 6).Trim() != String.Empty && linha.Substring(295, 6) != "000000")
                                 this._dataCredito = new DateTime(int.Parse(linha.Substring(299, 2)) + 2000, int.Parse(linha.Substring(297, 2)), int.Parse(linha.Substring(295, 2)));
                             else
                                 this._dataCredito = null;
