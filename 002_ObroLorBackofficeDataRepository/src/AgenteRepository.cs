@@ -20,12 +20,15 @@ namespace ObroLor.Backoffice.Data.Repository
             try
             {
                 // The id is assigned on the passed object before the insert, the same way user ids
-                // are assigned.
+                // are assigned, with the table held against other inserts until the commit.
+                IDbTransaction transacao = conexao.BeginTransaction();
+                conexao.Execute("LOCK TABLE RECPOS_AGENTE IN EXCLUSIVE MODE", null, transacao);
                 agente.Agente_Id = ObterProximoId();
                 string comando = "INSERT INTO RECPOS_AGENTE (AGENTE_ID, AGENTETIPO_ID, IDPESSOA, EMAIL, CELULAR, OBSERVACAO, SITUACAO) " +
                                                     "VALUES (:agente_Id, :agenteTipo_Id, :idPessoa, :email, :celular, :observacao, :situacao)";
                 conexao.Execute(comando
-                                , new { agente.Agente_Id, agente.AgenteTipo_Id, agente.IdPessoa, agente.Email, agente.Celular, agente.Observacao, agente.Situacao });
+                                , new { agente.Agente_Id, agente.AgenteTipo_Id, agente.IdPessoa, agente.Email, agente.Celular, agente.Observacao, agente.Situacao }, transacao);
+                transacao.Commit();
             }
             catch (Exception erro)
             {

@@ -20,9 +20,12 @@ namespace ObroLor.Backoffice.Data.Repository
             IDbConnection conexao = ObterConexao();
             try
             {
-                // The key is taken from ObterProximoId on a separate connection before the insert.
-                // It is written back onto the passed object, so the caller can read the new id
-                // after Incluir returns.
+                // The key is taken from ObterProximoId on a separate connection before the insert,
+                // while this transaction holds the table against other inserts until the commit,
+                // so two inclusions never take the same id. It is written back onto the passed
+                // object, so the caller can read the new id after Incluir returns.
+                IDbTransaction transacao = conexao.BeginTransaction();
+                conexao.Execute("LOCK TABLE RECPOS_USUARIO IN EXCLUSIVE MODE", null, transacao);
                 usuario.Usuario_Id = ObterProximoId();
                 // AGENTE_ID is set only here. Alterar leaves it out, so a user stays with the
                 // agent it was created under.
@@ -37,7 +40,8 @@ namespace ObroLor.Backoffice.Data.Repository
                                         , usuario.Senha
                                         , usuario.Token
                                         , usuario.Ativo
-                                        , usuario.Agente_Id });
+                                        , usuario.Agente_Id }, transacao);
+                transacao.Commit();
             }
             catch (Exception erro)
             {

@@ -134,6 +134,11 @@ namespace ObroLor.Backoffice.Tests.Cadastro
 
             _usuarios.Excluir(usuario);
             Assert.Null(_usuarios.ObterByCpfCnpj("52998224725"));
+
+            // Inclusões ao mesmo tempo tomam ids distintos.
+            var simultaneos = Enumerable.Range(1, 8).Select(n => new AgenteUsuarios { Agente_Id = agente.Agente_Id, Nome = "Simultaneo " + n, CPFCNPJ = "8021" + n, Senha = "S", Ativo = 1 }).ToList();
+            simultaneos.AsParallel().WithDegreeOfParallelism(8).ForAll(_usuarios.Incluir);
+            Assert.Equal(8, _usuarios.ObterByAgente((int)agente.Agente_Id).Select(u => u.Usuario_Id).Distinct().Count());
         }
 
         [Fact]
