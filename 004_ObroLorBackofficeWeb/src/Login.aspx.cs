@@ -177,6 +177,14 @@ namespace ObroLor.Backoffice.Web
                     return;
                 }
 
+                // Sem os parâmetros do e-mail a nova senha não chegaria ao usuário: a senha atual fica.
+                if (new[] { "RecuperacaoSenhaEmail", "RecuperacaoSenhaNomeRemetente", "RecuperacaoSenhaSMTP", "RecuperacaoSenhaAltUsuario", "RecuperacaoSenhaAltSenha", "RecuperacaoSenhaSMTPPorta", "RecuperacaoSenhaSMTPSSL" }
+                    .Any(parametro => string.IsNullOrEmpty(ConfigurationManager.AppSettings[parametro])))
+                {
+                    Utilitarios.Alerta(txtLogin, "Funcionalidade indisponível no momento ! Detalhes: Parâmetros [RecuperacaoSenhaEmail], [RecuperacaoSenhaNomeRemetente], [RecuperacaoSenhaSMTP], [RecuperacaoSenhaAltUsuario], [RecuperacaoSenhaAltSenha], [RecuperacaoSenhaSMTPPorta] e [RecuperacaoSenhaSMTPSSL] não definidos no WebConfig.");
+                    return;
+                }
+
                 string novaSenha = _usuarioService.NovaSenha();
                 string senhaAtual = FormsAuthentication.HashPasswordForStoringInConfigFile(novaSenha, "MD5");
 

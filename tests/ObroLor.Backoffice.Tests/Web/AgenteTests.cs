@@ -109,7 +109,7 @@ namespace ObroLor.Backoffice.Tests.Web
             Assert.Empty(site.Consultar<decimal>("SELECT AGENTE_ID FROM RECPOS_AGENTE WHERE EMAIL = 'web1b@teste.local'"));
         }
 
-        /// <summary>Campos da configuração; alerta e bloqueio vêm marcados na inclusão.</summary>
+        /// <summary>Campos da configuração; só o alerta vem marcado na inclusão.</summary>
         static (string, string)[] Config(Pagina pagina, string agente, string comissao, params (string, string)[] outros) =>
             new[] { Opcao(pagina, "ddlIdAgente", agente), ("txtPercComissao", comissao), ("txtCreditoValLimite", "1000"), ("txtBolValMin", "10"),
                 ("txtBolValMax", "500,5"), ("txtBolValTx", "3,2"), ("txtBolVenctoDia", "5") }.Concat(outros).ToArray();
@@ -121,17 +121,19 @@ namespace ObroLor.Backoffice.Tests.Web
             Agente("Config Web 2");
             var navegador = site.Entrar();
             var pagina = navegador.Clicar(navegador.Abrir("/ConfigAgente"), "PageToolbar", "Incluir");
-            pagina = navegador.Clicar(pagina, "menuToolbar", "SalvarNovo", Config(pagina, "Config Web 1", "2,5", ("chBolBloq", null)));
+            pagina = navegador.Clicar(pagina, "menuToolbar", "SalvarNovo", Config(pagina, "Config Web 1", "2,5"));
             Assert.Equal(("/ConfigAgente/Form", null), (pagina.Url.AbsolutePath, pagina.Valor("ddlIdAgente")));
             pagina = navegador.Clicar(pagina, "menuToolbar", "SalvarVoltar", Config(pagina, "Config Web 2", "3", ("chBolAlerta", null), ("chPagBolCaixa", "on")));
             Assert.Equal(Foco(pagina, "Config Web 2").Item2, pagina.Valor("grdConsulta"));
 
             pagina = navegador.Clicar(pagina, "PageToolbar", "Alterar", Foco(pagina, "Config Web 1"));
             Assert.Equal(("2,5", "500,5"), (pagina.Valor("txtPercComissao"), pagina.Valor("txtBolValMax")));
-            pagina = navegador.Clicar(pagina, "menuToolbar", "SalvarVoltar", ("txtPercComissao", "7,75"));
+            // Na alteração o agente não muda: a escolha de outro na lista não vale.
+            pagina = navegador.Clicar(pagina, "menuToolbar", "SalvarVoltar", ("txtPercComissao", "7,75"), Opcao(pagina, "ddlIdAgente", "Config Web 2"));
             const string daConfigWeb1 = " FROM RECPOS_AGENTE_CFGT C JOIN RECPOS_AGENTE A ON A.AGENTE_ID = C.AGENTE_ID" +
                 " JOIN PESSOA P ON P.IDPESSOA = A.IDPESSOA WHERE P.NOMEPESSOA = 'Config Web 1'";
             Assert.Equal(new[] { 7.75m }, site.Consultar<decimal>("SELECT C.PERCCOMISSAO" + daConfigWeb1));
+            Assert.Equal(new[] { 3m }, site.Consultar<decimal>("SELECT C.PERCCOMISSAO" + daConfigWeb1.Replace("Web 1", "Web 2")));
 
             var visualizar = navegador.Clicar(pagina, "PageToolbar", "Visualizar", Foco(pagina, "Config Web 2"));
             Assert.Equal(new[] { "Voltar" }, Itens(visualizar, "menuToolbar"));
@@ -152,7 +154,7 @@ namespace ObroLor.Backoffice.Tests.Web
             var navegador = site.Entrar();
             var pagina = navegador.Abrir("/ConfigAgente/Form?Acao=Inclusao");
             Assert.Equal(new[] { "A ação de alerta e bloqueio não podem ser selecionadas simultaneamente, selecione apenas uma ou nenhuma delas!" },
-                navegador.Clicar(pagina, "menuToolbar", "SalvarNovo", Config(pagina, "Config Livre", "1")).Alertas);
+                navegador.Clicar(pagina, "menuToolbar", "SalvarNovo", Config(pagina, "Config Livre", "1", ("chBolBloq", "on"))).Alertas);
             Assert.Equal(new[] { "Inclusão não permitida, a configuração para o agente selecionado já existe!" },
                 navegador.Clicar(pagina, "menuToolbar", "SalvarNovo", Config(pagina, "Config Recusa", "1", ("chBolBloq", null))).Alertas);
             Assert.Empty(site.Consultar<decimal>("SELECT C.AGENTE_ID FROM RECPOS_AGENTE_CFGT C JOIN RECPOS_AGENTE A ON A.AGENTE_ID = C.AGENTE_ID" +

@@ -108,6 +108,15 @@ namespace ObroLor.Backoffice.Tests.Web
             var corpo = Regex.Match(log.Substring(log.LastIndexOf("To: senha@h9.local")), "\n\n([A-Za-z0-9+/=\n]+)\n-+ END").Groups[1].Value;
             var senha = Regex.Match(Encoding.UTF8.GetString(Convert.FromBase64String(corpo)), "Nova Senha: (\\S+)").Groups[1].Value;
             Assert.Equal(senha.ToMD5(), site.Consultar<string>("SELECT SENHA FROM RECPOS_USUARIO WHERE CPFCNPJ = '90512340587'").Single(), true);
+
+            // Sem os parâmetros do e-mail a senha gravada fica a mesma.
+            site.SemParametro("RecuperacaoSenhaSMTP", () =>
+            {
+                var outro = site.Entrar();
+                lista = outro.Clicar(outro.Abrir("/UsuarioAgente"), "PageToolbar", "Atualizar", ("ddlIdAgente", "H9 Delta"));
+                Assert.Contains("Funcionalidade indisponível", outro.Clicar(lista, "PageToolbar", "Senha").Alertas.Single());
+            });
+            Assert.Equal(senha.ToMD5(), site.Consultar<string>("SELECT SENHA FROM RECPOS_USUARIO WHERE CPFCNPJ = '90512340587'").Single(), true);
         }
     }
 }

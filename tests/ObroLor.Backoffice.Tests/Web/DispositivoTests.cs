@@ -35,9 +35,12 @@ namespace ObroLor.Backoffice.Tests.Web
 
             form = navegador.Clicar(lista, "PageToolbar", "Alterar");
             Assert.Equal(("Celular", "9"), (form.Valor("ddlTipoDispositivo"), form.Valor("txtTempoSessao")));
+            // O outro dispositivo aberto em outra aba não muda o que esta aba grava.
+            var outra = Regex.Match(lista.Html, "<tr data-i=\"(\\d+)\"[^>]*>(?:(?!</tr>).)*>H9-1<").Groups[1].Value;
+            navegador.Clicar(lista, "PageToolbar", "Alterar", ("grdConsulta", outra + ";0"));
             lista = navegador.Clicar(form, "menuToolbar", "SalvarVoltar", ("txtDescricao", "H9 Disp Dois B"));
             Assert.Contains("H9 Disp Dois B", Focada(lista));
-            Assert.Equal("H9 Disp Dois B", Descricao("H9-2"));
+            Assert.Equal(("H9 Disp Dois B", "H9 Disp Um"), (Descricao("H9-2"), Descricao("H9-1")));
 
             var ver = navegador.Clicar(lista, "PageToolbar", "Visualizar");
             Assert.Equal("H9-2", ver.Valor("txtSerial"));

@@ -89,6 +89,11 @@ namespace ObroLor.Backoffice.Tests.Web
                 .Cast<Match>().Select(m => Regex.Match(Encoding.UTF8.GetString(Convert.FromBase64String(m.Groups[1].Value)), @"Login: esquecido\s+Nova Senha: (\w+)"))
                 .Last(m => m.Success).Groups[1].Value;
             Assert.Equal("/AlterarSenha.aspx", Logar(new Navegador(), "esquecido", senha).Url.AbsolutePath);
+
+            // Sem os parâmetros do e-mail a nova senha não chegaria: a senha fica a mesma.
+            site.SemParametro("RecuperacaoSenhaSMTP", () => Assert.Contains("Funcionalidade indisponível",
+                navegador.Postback(navegador.Abrir("/Login"), "btnEsqueciSenha", null, ("txtLogin", "esquecido")).Alertas.Single()));
+            Assert.Equal("/AlterarSenha.aspx", Logar(new Navegador(), "esquecido", senha).Url.AbsolutePath);
         }
     }
 }

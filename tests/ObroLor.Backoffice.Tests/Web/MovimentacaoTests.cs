@@ -73,6 +73,10 @@ namespace ObroLor.Backoffice.Tests.Web
             Assert.Contains("Status: Aberto", texto);
             Assert.Contains("Total: R$ 20,00", texto);
             Assert.Equal("110102|Tipo Caixa|Caixa Dois|Operador Caixa Dois|02/07/2024 08:00||R$ 20,00|0", Linhas(relatorio).Single());
+            // Filtro mudado sem Atualizar: o relatório traz o que o filtro do cabeçalho pede.
+            relatorio = navegador.Clicar(caixas, "PageToolbar", "Imprimir", ("ddlStatus", ""));
+            Assert.Contains("Status: Todos", Texto(relatorio));
+            Assert.Equal(2, Linhas(relatorio).Count);
 
             var titulos = navegador.Abrir("/Titulo");
             Assert.Equal(new[] { "Selecione pelo menos 1 periodo, de geração ou vencimento!" }, navegador.Clicar(titulos, "PageToolbar", "Atualizar").Alertas);
@@ -86,6 +90,9 @@ namespace ObroLor.Backoffice.Tests.Web
             Assert.Contains("Agente(s): Caixa Um, Caixa Dois", texto);
             Assert.Contains("Status de Pagamento: Pagos", texto);
             Assert.Contains("Total: R$ 20,00", texto);
+            texto = Texto(navegador.Clicar(titulos, "PageToolbar", "Imprimir", geracao[1], ("ddlPago", "")));
+            Assert.Contains("Status de Pagamento: Não Pago/Pago", texto);
+            Assert.Contains("Total: R$ 170,50", texto);
         }
 
         [Fact]

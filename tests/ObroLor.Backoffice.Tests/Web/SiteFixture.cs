@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Dapper;
 using Npgsql;
 using Xunit;
@@ -67,6 +68,26 @@ namespace ObroLor.Backoffice.Tests.Web
             " SELECT 1, U.IDUSUARIO, I.IDITEMACESSO, 1, 1, 1, 1 FROM U, ITEMACESSO I" +
             " WHERE :todos OR I.URL = ANY(:urls) OR I.IDITEMACESSO IN (SELECT IDPERMISSAOPAI FROM ITEMACESSO WHERE URL = ANY(:urls))",
             new { login, senha, situacao, todos = urls.Length == 0, urls });
+
+        /// <summary>
+        /// Roda a ação com o parâmetro dado vazio no Web.config do site e depois devolve o arquivo. A cada
+        /// troca o site recarrega e perde as sessões: espera isso, com um navegador que entrou antes.
+        /// </summary>
+        public void SemParametro(string chave, Action acao)
+        {
+            var arquivo = Path.Combine(BancoFixture.Raiz, "004_ObroLorBackofficeWeb", "src", "Web.config");
+            var original = File.ReadAllBytes(arquivo);
+            Recarregar(() => File.WriteAllText(arquivo, Regex.Replace(File.ReadAllText(arquivo), "(key=\"" + chave + "\" value=\")[^\"]*", "$1")));
+            try { acao(); }
+            finally { Recarregar(() => File.WriteAllBytes(arquivo, original)); }
+        }
+
+        void Recarregar(Action trocar)
+        {
+            var navegador = Entrar();
+            trocar();
+            for (int i = 0; i < 60 && navegador.Abrir("/Home").Url.AbsolutePath == "/Home"; i++) Thread.Sleep(500);
+        }
 
         /// <summary>Navegador que passou pela tela de login com esse usuário (o de testes, se nenhum).</summary>
         public Navegador Entrar(string login = Login, string senha = Senha)

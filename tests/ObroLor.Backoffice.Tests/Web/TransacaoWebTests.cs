@@ -126,6 +126,8 @@ INSERT INTO RECPOS_ATMTRANSACAO_PIX VALUES (7102, 7102, 'INT2', 'TX2'), (7112, 7
             Realizar(venda, cartao);
             var reembolso = _navegador.Clicar(Pesquisar("11/07/2019"), "PageToolbar", "Reembolsar", ("grdConsulta", linha));
             Assert.Equal(dado, reembolso.Valor(campo));
+            // O reembolso de outra venda aberto em outra aba não muda a venda desta.
+            _navegador.Clicar(Pesquisar("11/07/2019"), "PageToolbar", "Reembolsar", ("grdConsulta", "2;0"));
 
             Assert.Equal(new[] { "Reembolso efetuado com sucesso!" }, _navegador.Clicar(reembolso, "menuToolbar", "SalvarVoltar").Alertas);
             Assert.Equal(dado, _site.Consultar<string>("SELECT COALESCE(AUTORIZACAO, TX_ID) FROM RECPOS_TRANSACAO_REEMBOLSO WHERE TRANSACAO_ID = :venda", new { venda }).Single());

@@ -64,7 +64,7 @@ namespace ObroLor.Backoffice.Web.Library.MasterPages
                 // Shows the first and last words of the name, so "A B C" becomes "A C".
                 string[] nomes = NomeUsuarioLogado.Split(' ');
 
-                lblUsuario.Text = String.Format("{0} {1}", nomes[0], nomes.Length > 0 ? nomes[nomes.Length - 1]  : "");
+                lblUsuario.Text = String.Format("{0} {1}", nomes[0], nomes.Length > 1 ? nomes[nomes.Length - 1]  : "");
                 lblEmpresa.Text = NomeEmpresaLogada;
             }
         }

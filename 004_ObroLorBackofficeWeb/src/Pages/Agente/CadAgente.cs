@@ -33,19 +33,19 @@ namespace ObroLor.Backoffice.Web.Pages.Agente
         protected ASPxCheckBox chStatus;
 
         /// <summary>
-        /// Kept in session rather than in a field because the page object is rebuilt on every
+        /// Kept in view state rather than in a field because the page object is rebuilt on every
         /// request and the save postback still needs the agent id.
         /// </summary>
         decimal? Id
         {
             get
             {
-                try { return Utilitarios.GetSession<decimal?>(Page, "Id"); }
+                try { return (decimal?)ViewState["Id"]; }
                 catch (Exception){ throw; }
             }
             set
             {
-                Utilitarios.AddSession(Page, "Id", value);
+                ViewState["Id"] = value;
             }
         }
 

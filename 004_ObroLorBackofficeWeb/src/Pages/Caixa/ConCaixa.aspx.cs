@@ -281,6 +281,10 @@ namespace ObroLor.Backoffice.Web.Pages.Caixa
 
             if (e.Item.Name == "Imprimir")
             {
+                // The search runs again first, so the report prints the rows of the filters that
+                // its header describes; without a start date it does not run and nothing prints.
+                Pesquisar();
+                if (txtDataIni.Value == null) return;
                 GuardaFiltros();
                 // Must run after GuardaFiltros, because Imprimir reads the agent, type and user
                 // codes from Filtros[2..4].

@@ -28,8 +28,7 @@ namespace ObroLor.Backoffice.Web.Pages.Dispositivo
         #region Propriedades Privadas
 
         /// <summary>
-        /// The edited Id lives in session, not in view state. It is shared by every page of the
-        /// same session that uses the "Id" key.
+        /// The edited Id lives in view state, so each open form keeps its own.
         /// </summary>
         private decimal? Id
         {
@@ -37,7 +36,7 @@ namespace ObroLor.Backoffice.Web.Pages.Dispositivo
             {
                 try
                 {
-                    return Utilitarios.GetSession<decimal?>(this.Page, "Id", false);
+                    return (decimal?)ViewState["Id"];
                 }
                 catch (Exception ex)
                 {
@@ -46,7 +45,7 @@ namespace ObroLor.Backoffice.Web.Pages.Dispositivo
             }
             set
             {
-                Utilitarios.AddSession(this.Page, "Id", value);
+                ViewState["Id"] = value;
             }
         }
 

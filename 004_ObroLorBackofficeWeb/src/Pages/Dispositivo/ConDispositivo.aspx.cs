@@ -187,6 +187,11 @@ namespace ObroLor.Backoffice.Web.Pages.Dispositivo
 
         private void Excluir(Dispositivos selecionado)
         {
+            if (!PermiteExcluir)
+            {
+                Utilitarios.Alerta(PageToolbar, "O usuário logado não pode excluir registros.");
+                return;
+            }
             try
             {
                 _dispositivoService.Excluir(selecionado);

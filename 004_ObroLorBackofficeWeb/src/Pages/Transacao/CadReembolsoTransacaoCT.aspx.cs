@@ -35,7 +35,7 @@ namespace ObroLor.Backoffice.Web.Pages.Transacao
             {
                 try
                 {
-                    return Utilitarios.GetSession<decimal?>(this, "Id");
+                    return (decimal?)ViewState["Id"];
                 }
                 catch (Exception e)
                 {
@@ -45,7 +45,7 @@ namespace ObroLor.Backoffice.Web.Pages.Transacao
             }
             set
             {
-                Utilitarios.AddSession(this, "Id", value);
+                ViewState["Id"] = value;
             }
         }
         public CadReembolsoTransacaoCT(ITransacaoService transacaoService, ITransacaoPixService transacaoPixService, ITransacaoTefService transacaoTefService)
@@ -92,7 +92,7 @@ namespace ObroLor.Backoffice.Web.Pages.Transacao
         }
         private void PreparaInclusao()
         {
-            // Id is kept in session so it survives postbacks; a missing query string leaves it
+            // Id is kept in view state so it survives postbacks; a missing query string leaves it
             // null and the .Value on the next call throws.
             this.Id = !string.IsNullOrEmpty(Request.QueryString["Id"]) ? decimal.Parse(Request.QueryString["Id"]) : (decimal?)null;
 

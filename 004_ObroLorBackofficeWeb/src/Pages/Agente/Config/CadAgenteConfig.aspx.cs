@@ -39,18 +39,18 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Config
         }
 
         /// <summary>
-        /// Agente_Id of the config being edited, kept in session across postbacks. It is used to
+        /// Agente_Id of the config being edited, kept in view state across postbacks. It is used to
         /// find the cached original on save and to focus the row on the list page.
         /// </summary>
         private decimal? Id
         {
             get
             {
-                try { return Utilitarios.GetSession<decimal?>(this, "Id", false); }
+                try { return (decimal?)ViewState["Id"]; }
                 catch (Exception e) { throw e; }
             }
 
-            set { Utilitarios.AddSession(this, "Id", value); }
+            set { ViewState["Id"] = value; }
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Config
             {
                 CarregarAgentes();
                 chBolAlerta.Checked = true;
-                chBolBloq.Checked = true;
+                chBolBloq.Checked = false;
                 chPagBolCaixa.Checked = false;
                 this.ddlIdAgente.Focus();
                 // SalvarNovo needs the include right. SalvarVoltar shows with either the include
@@ -194,6 +194,8 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Config
                 // PreencheCampos receives null and throws, which also shows as an alert.
                 AgentesConfigs agente = Dados.FirstOrDefault(t => t.Agente_Id == this.Id.Value);
                 PreencheCampos(agente);
+                // The config stays with its agent: the combo is read-only in alteration.
+                ddlIdAgente.ReadOnly = true;
                 menuToolbar.Items.FindByName("SalvarNovo").Visible = this.PermiteIncluir;
                 menuToolbar.Items.FindByName("SalvarVoltar").Visible = this.PermiteAlterar || this.PermiteIncluir;
             }

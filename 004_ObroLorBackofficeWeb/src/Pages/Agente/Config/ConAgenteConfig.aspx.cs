@@ -150,6 +150,11 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Config
         /// </summary>
         private void Excluir(AgentesConfigs selecionado)
         {
+            if (!PermiteExcluir)
+            {
+                Utilitarios.Alerta(this.PageToolbar, "O usuário logado não pode excluir registros.");
+                return;
+            }
             try
             {
                 _agenteConfigService.Excluir(selecionado);

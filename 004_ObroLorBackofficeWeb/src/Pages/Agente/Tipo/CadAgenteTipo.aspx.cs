@@ -27,8 +27,8 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Tipo
 
         private decimal? Id
         {
-            get { try { return Utilitarios.GetSession<decimal?>(this, "Id"); } catch (Exception e) { throw e; } }
-            set { Utilitarios.AddSession<decimal?>(this, "Id", value); }
+            get { try { return (decimal?)ViewState["Id"]; } catch (Exception e) { throw e; } }
+            set { ViewState["Id"] = value; }
         }
 
         private List<AgenteTipos> Dados

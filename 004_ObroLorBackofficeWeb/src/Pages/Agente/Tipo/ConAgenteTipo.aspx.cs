@@ -139,6 +139,11 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Tipo
         /// </summary>
         private void Excluir(AgenteTipos selecionado)
         {
+            if (!PermiteExcluir)
+            {
+                Utilitarios.Alerta(this.PageToolbar, "O usuário logado não pode excluir registros.");
+                return;
+            }
             try
             {
                 _agenteTipoService.Excluir(selecionado);

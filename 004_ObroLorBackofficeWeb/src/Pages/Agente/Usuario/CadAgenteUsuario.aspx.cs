@@ -23,8 +23,8 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Usuario
 
         private decimal? Id
         {
-            get { try { return Utilitarios.GetSession<decimal?>(this.Page, "Id"); } catch (Exception ex) { throw ex; } }
-            set { Utilitarios.AddSession<decimal?>(this.Page, "Id", value); }
+            get { try { return (decimal?)ViewState["Id"]; } catch (Exception ex) { throw ex; } }
+            set { ViewState["Id"] = value; }
         }
         private List<ObroLor.Backoffice.Business.Entities.AgenteUsuarios> Dados 
         {

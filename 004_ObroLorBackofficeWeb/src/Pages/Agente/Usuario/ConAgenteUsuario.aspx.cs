@@ -198,6 +198,11 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Usuario
 
         private void Excluir(AgenteUsuarios selecionado)
         {
+            if (!PermiteExcluir)
+            {
+                Utilitarios.Alerta(PageToolbar, "O usuário logado não pode excluir registros.");
+                return;
+            }
             try
             {
                 _agenteUsuarioService.Excluir(selecionado);
@@ -287,8 +292,7 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Usuario
                     || String.IsNullOrEmpty(smtpRemetente)) || String.IsNullOrEmpty(altLogin) 
                     || String.IsNullOrEmpty(altSenha) || String.IsNullOrEmpty(portaSmtp))
                 {
-                    Utilitarios.Alerta(grdConsulta, "Funcionalidade indisponível no momento ! Detalhes: Parâmetros [RecuperacaoSenhaEmail], [RecuperacaoSenhaNomeRemetente], [RecuperacaoSenhaSMTP], [RecuperacaoSenhaAltUsuario], [RecuperacaoSenhaAltSenha] e [RecuperacaoSenhaSMTPPorta] não definidos no WebConfig.");
-                    return;
+                    throw new Exception("Funcionalidade indisponível no momento ! Detalhes: Parâmetros [RecuperacaoSenhaEmail], [RecuperacaoSenhaNomeRemetente], [RecuperacaoSenhaSMTP], [RecuperacaoSenhaAltUsuario], [RecuperacaoSenhaAltSenha] e [RecuperacaoSenhaSMTPPorta] não definidos no WebConfig.");
                 }
 
                 var assunto = "Login e Senha de Acesso à POS Recarga Fácil";

@@ -275,8 +275,10 @@ namespace ObroLor.Backoffice.Web.Pages.Caixa.Titulo
             }
             else if (e.Item.Name == "Imprimir")
             {
-                // The filters are saved first because Imprimir reads the agent ids from Filtros,
-                // and so the page can restore them when it is loaded again after the report.
+                // The search runs again so the report prints the rows of the filters its header
+                // describes. The filters are saved first because Imprimir reads the agent ids from
+                // Filtros, and so the page can restore them when it is loaded again after the report.
+                Pesquisar();
                 GuardaFiltros();
                 Imprimir();
             }            
