@@ -10,19 +10,19 @@ bash scripts/stop.sh
 mkdir -p run/nginx
 
 # Compila se a dll do site falta ou é mais velha que algum fonte.
-dll=004_ObroLorBackofficeWeb/src/bin/ObroLor.Backoffice.Web.dll
+dll=ObroLor.Backoffice.Web/src/bin/ObroLor.Backoffice.Web.dll
 if [ ! -f $dll ] || [ -n "$(find . \( -name bin -o -name obj -o -name run \) -prune -o \( -name '*.cs' -o -name '*.csproj' \) -newer $dll -print -quit)" ]; then
   dotnet build ObroLor.Backoffice.sln -nologo -v q
   touch -c $dll
 fi
 
 # Cria o banco do Web.config a partir dos scripts SQL (ordem de nome), se ainda não existe.
-banco=$(grep -o 'Database=[A-Za-z0-9_]*' 004_ObroLorBackofficeWeb/src/Web.config | cut -d= -f2)
+banco=$(grep -o 'Database=[A-Za-z0-9_]*' ObroLor.Backoffice.Web/src/Web.config | cut -d= -f2)
 export PGPASSWORD=obrolor
 psql="psql -h 127.0.0.1 -U obrolor -v ON_ERROR_STOP=1 -q"
 if [ -z "$($psql -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname = '$banco'")" ]; then
   $psql -d postgres -c "CREATE DATABASE $banco"
-  arquivos=(); for f in 002_ObroLorBackofficeDataRepository/sql/*.sql; do arquivos+=(-f "$f"); done
+  arquivos=(); for f in ObroLor.Backoffice.Data.Repository/sql/*.sql; do arquivos+=(-f "$f"); done
   $psql -1 -d $banco "${arquivos[@]}" || { $psql -d postgres -c "DROP DATABASE $banco"; exit 1; }
 fi
 
@@ -31,7 +31,7 @@ iniciar() { nome=$1; shift; setsid "$@" >> run/$nome.log 2>&1 < /dev/null & echo
 iniciar RecargaParceiro python3 stubs/RecargaParceiro/recarga_parceiro.py 8082
 iniciar BigPag python3 stubs/BigPag/bigpag.py stubs/BigPag/pagamentos.json 8083
 PYTHONUNBUFFERED=1 iniciar aiosmtpd /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:8025
-iniciar fastcgi-mono-server4 fastcgi-mono-server4 "/applications=/:$raiz/004_ObroLorBackofficeWeb/src" /socket=tcp:127.0.0.1:9000
+iniciar fastcgi-mono-server4 fastcgi-mono-server4 "/applications=/:$raiz/ObroLor.Backoffice.Web/src" /socket=tcp:127.0.0.1:9000
 nginx -p "$raiz/" -e run/nginx-error.log -c config/nginx.conf
 
 # A primeira requisição compila as páginas; espera a tela de login responder.

@@ -8,7 +8,7 @@ using Xunit;
 namespace ObroLor.Backoffice.Tests
 {
     /// <summary>
-    /// Recria o banco de testes a partir dos arquivos de 002_ObroLorBackofficeDataRepository/sql, uma vez por execução.
+    /// Recria o banco de testes a partir dos arquivos de ObroLor.Backoffice.Data.Repository/sql, uma vez por execução.
     /// </summary>
     public class BancoFixture
     {
@@ -38,7 +38,7 @@ namespace ObroLor.Backoffice.Tests
             using (var conexao = new NpgsqlConnection(ConnectionString))
             {
                 conexao.Open();
-                foreach (var arquivo in Directory.GetFiles(Path.Combine(Raiz, "002_ObroLorBackofficeDataRepository", "sql"), "*.sql").OrderBy(a => a))
+                foreach (var arquivo in Directory.GetFiles(Path.Combine(Raiz, "ObroLor.Backoffice.Data.Repository", "sql"), "*.sql").OrderBy(a => a))
                     Executar(conexao, File.ReadAllText(arquivo));
             }
         }

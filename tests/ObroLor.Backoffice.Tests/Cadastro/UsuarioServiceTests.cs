@@ -51,7 +51,7 @@ namespace ObroLor.Backoffice.Tests.Cadastro
             var direitos = _servico.ObterDireitos(1, 1, "RF");
 
             var rotas = Regex.Matches(System.IO.File.ReadAllText(System.IO.Path.Combine(BancoFixture.Raiz,
-                            "004_ObroLorBackofficeWeb", "src", "Configuration", "RouterConfig.cs")), "MapPageRoute\\(\"[^\"]+\", \"([^\"]+)\"")
+                            "ObroLor.Backoffice.Web", "src", "Configuration", "RouterConfig.cs")), "MapPageRoute\\(\"[^\"]+\", \"([^\"]+)\"")
                         .Cast<Match>().Select(m => "/" + m.Groups[1].Value).ToList();
             Assert.NotEmpty(rotas);
             Assert.All(rotas, r => Assert.Contains(direitos, d => d.Url == r && d.TipoObj <= 1));

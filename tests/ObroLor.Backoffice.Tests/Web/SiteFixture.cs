@@ -22,7 +22,7 @@ namespace ObroLor.Backoffice.Tests.Web
         public const string Login = "web", Senha = "web123";
 
         public string ConnectionString { get; } = Regex.Match(File.ReadAllText(Path.Combine(BancoFixture.Raiz,
-            "004_ObroLorBackofficeWeb", "src", "Web.config")), "connectionString=\"([^\"]+)\"").Groups[1].Value;
+            "ObroLor.Backoffice.Web", "src", "Web.config")), "connectionString=\"([^\"]+)\"").Groups[1].Value;
 
         public SiteFixture()
         {
@@ -75,7 +75,7 @@ namespace ObroLor.Backoffice.Tests.Web
         /// </summary>
         public void SemParametro(string chave, Action acao)
         {
-            var arquivo = Path.Combine(BancoFixture.Raiz, "004_ObroLorBackofficeWeb", "src", "Web.config");
+            var arquivo = Path.Combine(BancoFixture.Raiz, "ObroLor.Backoffice.Web", "src", "Web.config");
             var original = File.ReadAllBytes(arquivo);
             Recarregar(() => File.WriteAllText(arquivo, Regex.Replace(File.ReadAllText(arquivo), "(key=\"" + chave + "\" value=\")[^\"]*", "$1")));
             try { acao(); }

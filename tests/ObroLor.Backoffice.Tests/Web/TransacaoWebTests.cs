@@ -60,7 +60,7 @@ INSERT INTO RECPOS_ATMTRANSACAO_PIX VALUES (7102, 7102, 'INT2', 'TX2'), (7112, 7
         /// </summary>
         static void Realizar(int transacaoId, string cartao)
         {
-            var config = File.ReadAllText(Path.Combine(BancoFixture.Raiz, "004_ObroLorBackofficeWeb", "src", "Web.config"));
+            var config = File.ReadAllText(Path.Combine(BancoFixture.Raiz, "ObroLor.Backoffice.Web", "src", "Web.config"));
             Func<string, string> valor = chave => Regex.Match(config, "key=\"" + chave + "\" value=\"([^\"]*)\"").Groups[1].Value;
             var hora = DateTime.Now;
             var envelope = "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><RealizarRecarga2 xmlns=\"http://www.fenvalia.com.br/recargaoffline\">"
