@@ -95,8 +95,7 @@ namespace ObroLor.Backoffice.Web.Pages.Dashboard
                 if (Dados.Count == 0
                     || Dados.ChangeDateTime.AddMilliseconds(TempoAtualizarDadosDispositivosEmMilisegundos) <= DateTime.Now)
                 {
-                    var _dados = _dashboardService.DadosDispositivos();
-                    Dados = new ListDateTimeOfChange<DashboardDispositivoDto>(_dados);
+                    Dados = new ListDateTimeOfChange<DashboardDispositivoDto>(_dashboardService.DadosDispositivos());
                 }
             }
             catch (Exception e)

@@ -63,15 +63,15 @@ namespace ObroLor.Backoffice.Web.Pages.Movimento
             {
                 try
                 {
-                    List<Agentes> movimentos = Utilitarios.GetSession<List<Agentes>>(this.Page, "ListaAgentes", false);
+                    List<Agentes> agentes = Utilitarios.GetSession<List<Agentes>>(this.Page, "ListaAgentes", false);
 
-                    if (movimentos == null)
+                    if (agentes == null)
                     {
                         return new List<Agentes>();
                     }
                     else
                     {
-                        return movimentos;
+                        return agentes;
                     }
                 }
                 catch (Exception ex)

@@ -171,9 +171,7 @@ namespace ObroLor.Backoffice.Web.Pages.Transacao
             {
                 try
                 {
-                    var lista = Utilitarios.GetSession<object[]>(this, "Filtros");
-
-                    return lista;
+                    return Utilitarios.GetSession<object[]>(this, "Filtros");
                 }
                 catch (Exception ex)
                 {
@@ -375,7 +373,7 @@ namespace ObroLor.Backoffice.Web.Pages.Transacao
                 {
                     // A sale with Situacao 1 is refused here. Every other value may go on to the
                     // refund page.
-                    if (registro.Situacao == 1)
+                    if (registro.Situacao == (short)TransacaoSituacao.Confirmada)
                     {
                         Utilitarios.Alerta(PageToolbar, "Não é possível reembolsar transações confirmadas!");
                         return;
@@ -725,7 +723,7 @@ namespace ObroLor.Backoffice.Web.Pages.Transacao
                     Session.Add("XTRAREPORTS_CLASSE", "REL_TRANSACAO_CT");
                     Session.Add("XTRAREPORTS_DS", Dados);
 
-                    var tipoAgenteTipoS = string.Empty;
+                    var nomesAgenteTipo = string.Empty;
 
                     // Comma-separated ids from the lookup are turned into names from the cached
                     // list, joined with ", ". FindLast returns null for an id not in the list, and
@@ -736,77 +734,77 @@ namespace ObroLor.Backoffice.Web.Pages.Transacao
 
                         foreach (var codigoAgenteTipo in codigoAgenteTipoS)
                         {
-                            if (string.IsNullOrEmpty(tipoAgenteTipoS))
+                            if (string.IsNullOrEmpty(nomesAgenteTipo))
                             {
-                                tipoAgenteTipoS = ListaAgenteTipo.FindLast(t => t.AgenteTipo_Id == Convert.ToInt32(codigoAgenteTipo)).Nome;
+                                nomesAgenteTipo = ListaAgenteTipo.FindLast(t => t.AgenteTipo_Id == Convert.ToInt32(codigoAgenteTipo)).Nome;
                             }
                             else
                             {
-                                tipoAgenteTipoS = tipoAgenteTipoS + ", " + ListaAgenteTipo.FindLast(t => t.AgenteTipo_Id == Convert.ToInt32(codigoAgenteTipo)).Nome;
+                                nomesAgenteTipo = nomesAgenteTipo + ", " + ListaAgenteTipo.FindLast(t => t.AgenteTipo_Id == Convert.ToInt32(codigoAgenteTipo)).Nome;
                             }
                         }
                     }
 
-                    var tipoAgenteS = string.Empty;
+                    var nomesAgente = string.Empty;
                     if (!string.IsNullOrEmpty(Filtros[3].ToString()))
                     {
                         var codigoAgenteS = Filtros[3].ToString().Split(',');
 
                         foreach (var codigoAgente in codigoAgenteS)
                         {
-                            if (string.IsNullOrEmpty(tipoAgenteS))
+                            if (string.IsNullOrEmpty(nomesAgente))
                             {
-                                tipoAgenteS = ListaAgentes.FindLast(t => t.Agente_Id == Convert.ToInt32(codigoAgente)).Pessoa;
+                                nomesAgente = ListaAgentes.FindLast(t => t.Agente_Id == Convert.ToInt32(codigoAgente)).Pessoa;
                             }
                             else
                             {
-                                tipoAgenteS = tipoAgenteS + ", " + ListaAgentes.FindLast(t => t.Agente_Id == Convert.ToInt32(codigoAgente)).Pessoa;
+                                nomesAgente = nomesAgente + ", " + ListaAgentes.FindLast(t => t.Agente_Id == Convert.ToInt32(codigoAgente)).Pessoa;
                             }
                         }
                     }
 
-                    var tipoDispositivoS = string.Empty;
+                    var nomesDispositivo = string.Empty;
                     if (!string.IsNullOrEmpty(Filtros[4].ToString()))
                     {
                         var codigoDispositivoS = Filtros[4].ToString().Split(',');
 
                         foreach (var codigoDispositivo in codigoDispositivoS)
                         {
-                            if (string.IsNullOrEmpty(tipoDispositivoS))
+                            if (string.IsNullOrEmpty(nomesDispositivo))
                             {
-                                tipoDispositivoS = ListaDispositivos.FindLast(t => t.Dispositivo_Id == Convert.ToInt32(codigoDispositivo)).Descricao;
+                                nomesDispositivo = ListaDispositivos.FindLast(t => t.Dispositivo_Id == Convert.ToInt32(codigoDispositivo)).Descricao;
                             }
                             else
                             {
-                                tipoDispositivoS = tipoDispositivoS + ", " + ListaDispositivos.FindLast(t => t.Dispositivo_Id == Convert.ToInt32(codigoDispositivo)).Descricao;
+                                nomesDispositivo = nomesDispositivo + ", " + ListaDispositivos.FindLast(t => t.Dispositivo_Id == Convert.ToInt32(codigoDispositivo)).Descricao;
                             }
                         }
                     }
 
-                    var tipoMeioPag = string.Empty;
+                    var nomesMeioPag = string.Empty;
                     if (!string.IsNullOrEmpty(Filtros[5].ToString()))
                     {
                         var codigoMeioPagS = Filtros[5].ToString().Split(',');
 
                         foreach (var codigoMeioPag in codigoMeioPagS)
                         {
-                            if (string.IsNullOrEmpty(tipoMeioPag))
+                            if (string.IsNullOrEmpty(nomesMeioPag))
                             {
-                                tipoMeioPag = ListaMeioPag.FindLast(t => t.Id == Convert.ToInt32(codigoMeioPag)).Descricao;
+                                nomesMeioPag = ListaMeioPag.FindLast(t => t.Id == Convert.ToInt32(codigoMeioPag)).Descricao;
                             }
                             else
                             {
-                                tipoMeioPag = tipoMeioPag + ", " + ListaMeioPag.FindLast(t => t.Id == Convert.ToInt32(codigoMeioPag)).Descricao;
+                                nomesMeioPag = nomesMeioPag + ", " + ListaMeioPag.FindLast(t => t.Id == Convert.ToInt32(codigoMeioPag)).Descricao;
                             }
                         }
                     }
                     var filtros = new StringBuilder();
                     filtros.AppendLine("Período: " + Convert.ToDateTime(txtDataIni.Value).ToString("dd/MM/yyyy HH:mm:ss") + " Até: " + (txtDataFin.Text != string.Empty ? Convert.ToDateTime(txtDataFin.Value).ToString("dd/MM/yyyy HH:mm:ss") : DateTime.Today.AddHours(23).AddMinutes(59).AddSeconds(59).ToString("dd/MM/yyyy HH:mm:ss")) + "\n");
                     filtros.AppendLine("Canais: " + (ddlCanal.SelectedItem == null ? "Todos" : ddlCanal.SelectedItem.Text) + "\n");
-                    filtros.AppendLine("Tipo(s) de Agente: " + (string.IsNullOrEmpty(tipoAgenteTipoS) ? "Todos" : tipoAgenteTipoS) + "\n");
-                    filtros.AppendLine("Agente(s): " + (string.IsNullOrEmpty(tipoAgenteS) ? "Todos" : tipoAgenteS) + "\n");
-                    filtros.AppendLine("Dispositivo(s): " + (string.IsNullOrEmpty(tipoDispositivoS) ? "Todos" : tipoDispositivoS) + "\n");
-                    filtros.AppendLine("Meio(s) de Pagamento: " + (string.IsNullOrEmpty(tipoMeioPag) ? "Todos" : tipoMeioPag) + "\n");
+                    filtros.AppendLine("Tipo(s) de Agente: " + (string.IsNullOrEmpty(nomesAgenteTipo) ? "Todos" : nomesAgenteTipo) + "\n");
+                    filtros.AppendLine("Agente(s): " + (string.IsNullOrEmpty(nomesAgente) ? "Todos" : nomesAgente) + "\n");
+                    filtros.AppendLine("Dispositivo(s): " + (string.IsNullOrEmpty(nomesDispositivo) ? "Todos" : nomesDispositivo) + "\n");
+                    filtros.AppendLine("Meio(s) de Pagamento: " + (string.IsNullOrEmpty(nomesMeioPag) ? "Todos" : nomesMeioPag) + "\n");
                     filtros.AppendLine("Status: " + (ddlStatus.SelectedItem == null ? "Todos" : ddlStatus.SelectedItem.Text) + "\n");
                     filtros.AppendLine("Reembolso: " + (ddlReembolso.SelectedItem == null ? "Todos" : ddlReembolso.SelectedItem.Text));
                     Session.Add("XTRAREPORTS_FILTRO", filtros.ToString());

@@ -110,9 +110,7 @@ namespace ObroLor.Backoffice.Web.Pages.Caixa.Titulo
                 {
                     // Unlike the lists, this returns null when nothing is saved. RecuperaFiltros
                     // checks for that null.
-                    var objFiltros = Utils.Classes.Utilitarios.GetSession<object[]>(Page, "Filtros", false);
-
-                    return objFiltros;
+                    return Utils.Classes.Utilitarios.GetSession<object[]>(Page, "Filtros", false);
                 }
                 catch (Exception ex)
                 {
