@@ -282,9 +282,9 @@ namespace Utils.Classes
                 if (dtPermissoes.Rows[i]["URL"].ToString() != String.Empty &&
                 dtPermissoes.Rows[i]["TIPOOBJ"].ToString() == "2" && dtPermissoes.Rows[i]["NOMEOBJ"].ToString() != String.Empty && pagina.Page.Request.FilePath.ToString().ToLower().Contains(dtPermissoes.Rows[i]["URL"].ToString().ToLower()))
                 {
-                    BotaoAcao obj = new BotaoAcao();
-                    obj.nomeBotao = dtPermissoes.Rows[i]["NOMEOBJ"].ToString();
-                    lstBotaoAcao.Add(obj);
+                    BotaoAcao botao = new BotaoAcao();
+                    botao.nomeBotao = dtPermissoes.Rows[i]["NOMEOBJ"].ToString();
+                    lstBotaoAcao.Add(botao);
                     if (pagina is ConsultaBase)
                         ((ConsultaBase)pagina).BotoesAcaoEspecifica = lstBotaoAcao;
                     else if (pagina is CadastroBase)
@@ -365,9 +365,9 @@ namespace Utils.Classes
                     permissoes[i].TipoObj.ToString() == "2" && permissoes[i].NomeObj.ToString() != String.Empty &&
                     pagina.Page.Request.FilePath.ToString().ToLower().Contains(permissoes[i].Url.ToString().ToLower()))
                 {
-                    BotaoAcao obj = new BotaoAcao();
-                    obj.nomeBotao = permissoes[i].NomeObj.ToString();
-                    lstBotaoAcao.Add(obj);
+                    BotaoAcao botao = new BotaoAcao();
+                    botao.nomeBotao = permissoes[i].NomeObj.ToString();
+                    lstBotaoAcao.Add(botao);
                     // The same list instance is assigned each time, so the page ends with every
                     // matching button.
                     if (pagina is ConsultaBase)
@@ -398,8 +398,7 @@ namespace Utils.Classes
             // controls on pages whose path contains the row's URL.
             try
             {
-                DataTable dt = new DataTable();
-                dt = (DataTable)pagina.Page.Application["BOTOES"];
+                DataTable dt = (DataTable)pagina.Page.Application["BOTOES"];
                 if (dt != null)
                 {
                     // Makes both the LIKE match on URL and string comparisons ignore case.
@@ -485,19 +484,19 @@ namespace Utils.Classes
             {
                 // True when any non-empty permission URL is a case-sensitive substring of the
                 // given url; a null table or any error gives false.
-                bool v = false;
+                bool acesso = false;
                 if (dtPermissao != null)
                 {
                     for (int i = 0; i < dtPermissao.Rows.Count; i++)
                     {
                         if (dtPermissao.Rows[i]["URL"].ToString() != String.Empty && url.Contains(dtPermissao.Rows[i]["URL"].ToString()))
                         {
-                            v = true;
+                            acesso = true;
                             break;
                         }
                     }
                 }
-                return v;
+                return acesso;
             }
             catch
             {
@@ -579,7 +578,7 @@ namespace Utils.Classes
         public static bool GetRight(int right, IEnumerable<short?> direitos)
         {
             // Null entries never match, since a null short? compared with an int is false.
-            return direitos.Any(t => (int?)t == right);
+            return direitos.Any(t => t == right);
         }
     }
 }

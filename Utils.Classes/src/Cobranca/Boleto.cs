@@ -133,7 +133,7 @@ namespace Utils.Classes.Cobranca
             _codigoBanco = CodigoBanco;
             // GetHashCode on an int returns the int itself. The -1 returned for SICREDI becomes
             // "X". Any bank not mapped gets "0".
-            _digitoBanco = EnumCobranca.GetBancoDigito(CodigoBanco).GetHashCode() != -1 ? (EnumCobranca.GetBancoDigito(CodigoBanco)).GetHashCode().ToString() : "X";
+            _digitoBanco = EnumCobranca.GetBancoDigito(CodigoBanco).GetHashCode() != (int)EnumCobranca.BANCODIGITO.SICRED ? (EnumCobranca.GetBancoDigito(CodigoBanco)).GetHashCode().ToString() : "X";
             _localPagamento = LocalPagamento;
             _nomeCedente = NomeCedente;
             _cnpjCedente = CnpjCedente;
@@ -289,27 +289,27 @@ namespace Utils.Classes.Cobranca
             // An unset due date (DateTime.MinValue) gives "0000".
             return "0000";
         }
-        private int GetDigitoVerificadorCodBarras(string p)
+        private int GetDigitoVerificadorCodBarras(string codigoSemDigito)
         {
-            return Mod11(p, 9);
+            return Mod11(codigoSemDigito, 9);
         }
-        private string GetDigitoVerificadorCampoLivre(string p)
+        private string GetDigitoVerificadorCampoLivre(string campoLivre)
         {
-            return Mod11_2(p, 9);
+            return Mod11_2(campoLivre, 9);
         }
         /// <summary>
-        /// Weights 2..b repeat from the rightmost digit. A result of 10 or 11, or a remainder of 1,
+        /// Weights 2..pesoMaximo repeat from the rightmost digit. A result of 10 or 11, or a remainder of 1,
         /// gives 1, so the digit is never 0. A non-digit character throws FormatException.
         /// </summary>
-        private int Mod11(string seq, int b)
+        private int Mod11(string seq, int pesoMaximo)
         {
             int result;
-            int num = default(int);
+            int soma = 0;
             int fator = 2;
             for (int posicao = seq.Length; posicao > 0; posicao += -1)
             {
-                num += (Convert.ToInt32(Strings.Mid(seq, posicao, 1)) * fator);
-                if (fator == b)
+                soma += (Convert.ToInt32(Strings.Mid(seq, posicao, 1)) * fator);
+                if (fator == pesoMaximo)
                 {
                     fator = 2;
                 }
@@ -318,7 +318,7 @@ namespace Utils.Classes.Cobranca
                     fator += 1;
                 }
             }
-            result = 11 - num % 11;
+            result = 11 - soma % 11;
             if (result > 9 | result == 0 | result == 1)
             {
                 result = 1;
@@ -329,7 +329,7 @@ namespace Utils.Classes.Cobranca
         /// Same weighting with base 9, but a remainder of 0 or 1 gives "0". Otherwise the result is
         /// 11 - remainder, so it is always a single digit.
         /// </summary>
-        private static string Mod11_2(string seq, int b)
+        private static string Mod11_2(string seq, int pesoMaximo)
         {
             try
             {
@@ -338,8 +338,8 @@ namespace Utils.Classes.Cobranca
                 string resultado = string.Empty;
                 for (int i = (seq.Length - 1); i >= 0; i--)
                 {
-                    var result = Convert.ToInt32(seq[i].ToString());
-                    peso += Convert.ToInt32((result * fator));
+                    var digito = Convert.ToInt32(seq[i].ToString());
+                    peso += digito * fator;
                     fator = (fator >= 9 ? 2 : (fator + 1));
                 }
                 int NumeroInteiro = ((peso / 11) * 11);

@@ -63,23 +63,23 @@ namespace Utils.Classes.Cobranca
         //Retorna o domínio em um combo
         public static ListItem[] GetDominio(EnumCobranca.Dominios dominio)
         {
-            var _dominio = EnumCobranca.BuscaConteudoDominio(dominio);
-            Array values = Enum.GetValues(_dominio);
+            var tipoDominio = EnumCobranca.BuscaConteudoDominio(dominio);
+            Array values = Enum.GetValues(tipoDominio);
             ListItem[] items = new ListItem[values.Length];
             for (int i = 0; i <= (values.Length - 1); i++)
             {
-                var lista = new ListItem();
+                var item = new ListItem();
                 // Uses the number without padding, so BANCO_DO_BRASIL gives "1", not "001".
-                lista.Value = ((int)values.GetValue(i)).ToString();
-                lista.Text = Enum.GetName(_dominio, values.GetValue(i)).Replace('_', ' ');
+                item.Value = ((int)values.GetValue(i)).ToString();
+                item.Text = Enum.GetName(tipoDominio, values.GetValue(i)).Replace('_', ' ');
                 // A member named EmBranco becomes an empty first-choice item. None of the enums
                 // here has one.
-                if (lista.Text == "EmBranco") 
+                if (item.Text == "EmBranco") 
                 { 
-                    lista.Text = "";
-                    lista.Value = "";
+                    item.Text = "";
+                    item.Value = "";
                 }
-                items.SetValue(lista, i);
+                items.SetValue(item, i);
             }
             return items;
         }
