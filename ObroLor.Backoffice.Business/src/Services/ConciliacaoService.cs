@@ -35,7 +35,7 @@ namespace ObroLor.Backoffice.Business.Services
 
             for (var pagina = 1; ; pagina++)
             {
-                var retorno = _bigPagAPI.GetTransactionsAsync(inicio, fim, pagina, TamanhoPagina);
+                var retorno = _bigPagAPI.GetTransactions(inicio, fim, pagina, TamanhoPagina);
                 if (!retorno.isSuccess)
                     throw new DomainException("BigPag: " + retorno.failureReason);
 

@@ -22,7 +22,7 @@ namespace ObroLor.Backoffice.Integration.BigPag
         private string _apiUrl => ConfigurationManager.AppSettings["apiBigPagUrl"].ToString();
         private string _apiKey => ConfigurationManager.AppSettings["apiBigPagKey"].ToString();
 
-        public Transaction GetTransactionsAsync(DateTime startDate, DateTime endDate, int pageIndex, int pageSize)
+        public Transaction GetTransactions(DateTime startDate, DateTime endDate, int pageIndex, int pageSize)
         {
             // Dates are sent to the second with no offset, so DateTime.Kind has no effect. The
             // format yields only digits, '-', ':' and 'T', so no escaping is needed.
@@ -40,12 +40,10 @@ namespace ObroLor.Backoffice.Integration.BigPag
                     {
                         var jsonString = response.Content.ReadAsStringAsync().Result;
 
-                        var data = JsonSerializer.Deserialize<Transaction>(jsonString, new JsonSerializerOptions
+                        return JsonSerializer.Deserialize<Transaction>(jsonString, new JsonSerializerOptions
                         {
                             PropertyNameCaseInsensitive = true
                         });
-
-                        return data;
                     }
                     else
                     {

@@ -39,50 +39,50 @@ namespace ObroLor.Backoffice.Integration.RecargaParceiro
             }
         }
 
-        public void RealizarRecarga(RecargaRequest realizarRecarga)
+        public void RealizarRecarga(RecargaRequest recarga)
         {
             // Captured once so the same instant goes into the hash and is sent as the date
             // argument. The hash is MD5 of user, password and this time as yyyyMMddHHmmss, joined
             // with no separator.
-            DateTime dateTime = DateTime.Now;
-            var md5 = (_Usuario + _Senha + dateTime.ToString("yyyyMMddHHmmss")).ToMD5();
+            DateTime dataHora = DateTime.Now;
+            var md5 = (_Usuario + _Senha + dataHora.ToString("yyyyMMddHHmmss")).ToMD5();
 
-            foreach (var recarga in realizarRecarga.Cartoes)
+            foreach (var cartao in recarga.Cartoes)
             {
                 // The UUID is the transaction id, a hyphen and the card number without dots or
                 // hyphens. For example, 1520 and "12.345-6" give "1520-123456". Confirm and cancel
                 // rebuild it the same way to refer to this top-up, and code 8 reports a UUID
                 // already used. Dinheiro is sent as 1 or 0.
-                var resultado = Service.RealizarRecarga2(_Usuario, md5, $"{realizarRecarga.TransacaoId}-{recarga.NumeroCT.Replace(".","").Replace("-","")}", dateTime, recarga.Valor, recarga.NumeroCT, 6, Convert.ToInt16(realizarRecarga.Dinheiro));
+                var resultado = Service.RealizarRecarga2(_Usuario, md5, $"{recarga.TransacaoId}-{cartao.NumeroCT.Replace(".","").Replace("-","")}", dataHora, cartao.Valor, cartao.NumeroCT, 6, Convert.ToInt16(recarga.Dinheiro));
 
                 TratarRetorno(resultado.codigo_Ret);
             }
         }
 
-        public void ConfirmarRecarga(RecargaRequest realizarRecarga)
+        public void ConfirmarRecarga(RecargaRequest recarga)
         {
-            DateTime dateTime = DateTime.Now;
-            var md5 = (_Usuario + _Senha + dateTime.ToString("yyyyMMddHHmmss")).ToMD5();
+            DateTime dataHora = DateTime.Now;
+            var md5 = (_Usuario + _Senha + dataHora.ToString("yyyyMMddHHmmss")).ToMD5();
 
-            foreach (var recarga in realizarRecarga.Cartoes)
+            foreach (var cartao in recarga.Cartoes)
             {
                 // Same UUID as RealizarRecarga. A 1 in the fifth argument confirms, while
                 // CancelarRecarga sends 0 to this same method.
-                var resultado = Service.ConfirmarRecarga(_Usuario, md5, $"{realizarRecarga.TransacaoId}-{recarga.NumeroCT.Replace(".", "").Replace("-", "")}", dateTime, 1, 0);
+                var resultado = Service.ConfirmarRecarga(_Usuario, md5, $"{recarga.TransacaoId}-{cartao.NumeroCT.Replace(".", "").Replace("-", "")}", dataHora, 1, 0);
 
                 TratarRetorno(resultado.codigo_Ret);
             }
         }
 
-        public void CancelarRecarga(RecargaRequest realizarRecarga)
+        public void CancelarRecarga(RecargaRequest recarga)
         {
-            DateTime dateTime = DateTime.Now;
-            var md5 = (_Usuario + _Senha + dateTime.ToString("yyyyMMddHHmmss")).ToMD5();
+            DateTime dataHora = DateTime.Now;
+            var md5 = (_Usuario + _Senha + dataHora.ToString("yyyyMMddHHmmss")).ToMD5();
 
-            foreach (var recarga in realizarRecarga.Cartoes)
+            foreach (var cartao in recarga.Cartoes)
             {
                 // Cancelling goes through ConfirmarRecarga, with 0 in place of 1.
-                var resultado = Service.ConfirmarRecarga(_Usuario, md5, $"{realizarRecarga.TransacaoId}-{recarga.NumeroCT.Replace(".", "").Replace("-", "")}", dateTime, 0, 0);
+                var resultado = Service.ConfirmarRecarga(_Usuario, md5, $"{recarga.TransacaoId}-{cartao.NumeroCT.Replace(".", "").Replace("-", "")}", dataHora, 0, 0);
 
                 TratarRetorno(resultado.codigo_Ret);
             }

@@ -16,8 +16,8 @@ namespace ObroLor.Backoffice.Tests.Integracao
         [Fact]
         public void PaginaOsPagamentosDoPeriodo()
         {
-            var primeira = api.GetTransactionsAsync(Inicio, Fim, 1, 2);
-            var ultima = api.GetTransactionsAsync(Inicio, Fim, 3, 2);
+            var primeira = api.GetTransactions(Inicio, Fim, 1, 2);
+            var ultima = api.GetTransactions(Inicio, Fim, 3, 2);
 
             Assert.True(primeira.isSuccess);
             Assert.Equal(5, primeira.payload.pageSettings.total);
@@ -36,7 +36,7 @@ namespace ObroLor.Backoffice.Tests.Integracao
             var dominio = AppDomain.CreateDomain("ChaveErrada", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = arquivo });
             try
             {
-                var erro = Assert.Throws<Exception>(() => dominio.DoCallBack(() => new BigPagAPI().GetTransactionsAsync(Inicio, Fim, 1, 2)));
+                var erro = Assert.Throws<Exception>(() => dominio.DoCallBack(() => new BigPagAPI().GetTransactions(Inicio, Fim, 1, 2)));
                 Assert.Contains("Unauthorized", erro.Message);
             }
             finally

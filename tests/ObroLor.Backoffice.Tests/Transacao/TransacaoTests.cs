@@ -211,7 +211,7 @@ INSERT INTO RECPOS_AGENTE_MOV VALUES (3001, 3001, '2024-02-01', 'BOLETO PAGO', 1
         {
             public List<int> Paginas = new List<int>();
 
-            public Transaction GetTransactionsAsync(DateTime startDate, DateTime endDate, int pageIndex, int pageSize)
+            public Transaction GetTransactions(DateTime startDate, DateTime endDate, int pageIndex, int pageSize)
             {
                 Paginas.Add(pageIndex);
                 var itens = Enumerable.Range(1, 150).Select(n => new Transaction.Item

@@ -9,6 +9,6 @@ namespace ObroLor.Backoffice.Integration.BigPag.Contracts
         /// BigPagAPI implements this synchronously. The paging arguments go straight into the
         /// query.
         /// </summary>
-        Transaction GetTransactionsAsync(DateTime startDate, DateTime endDate, int pageIndex, int pageSize);
+        Transaction GetTransactions(DateTime startDate, DateTime endDate, int pageIndex, int pageSize);
     }
 }

@@ -7,10 +7,10 @@ namespace ObroLor.Backoffice.Integration.RecargaParceiro.Contracts
     /// </summary>
     public interface IRecargaParceiroAPI
     {
-        void CancelarRecarga(RecargaRequest realizarRecarga);
+        void CancelarRecarga(RecargaRequest recarga);
 
-        void ConfirmarRecarga(RecargaRequest realizarRecarga);
+        void ConfirmarRecarga(RecargaRequest recarga);
 
-        void RealizarRecarga(RecargaRequest realizarRecarga);
+        void RealizarRecarga(RecargaRequest recarga);
     }
 }
