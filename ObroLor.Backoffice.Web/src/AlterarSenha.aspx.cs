@@ -66,9 +66,9 @@ namespace ObroLor.Backoffice.Web
                     return;
                 }
 
-                var senhaAtual = FormsAuthentication.HashPasswordForStoringInConfigFile(txtSenha.Text, "MD5");
+                var senhaHash = FormsAuthentication.HashPasswordForStoringInConfigFile(txtSenha.Text, "MD5");
 
-                _usuarioService.AlterarSenha(IdEmpresaLogada, IdUsuarioLogado, Page.Request.UserHostName, Page.Request.Url.ToString(), IdUsuarioLogado, txtSenha.Text, senhaAtual);
+                _usuarioService.AlterarSenha(IdEmpresaLogada, IdUsuarioLogado, Page.Request.UserHostName, Page.Request.Url.ToString(), IdUsuarioLogado, txtSenha.Text, senhaHash);
 
                 SessionsRep.AddSession(this.Page, Sessoes.AlteraSenha_Login, "N");
 

@@ -20,7 +20,7 @@ namespace ObroLor.Backoffice.Web
             RouterConfig.RegisterRoutes(System.Web.Routing.RouteTable.Routes);
 
             // UNITY O CONTAINER DE DEPENDENCY INJECTION
-            var unityContainer = ((HttpApplication)this).AddUnity();
+            var unityContainer = this.AddUnity();
 
             // UNITY PARA INJEÇÃO DE DEPENDENCIA (COLOQUE SEUS MAPEAMENTOS NO ARQUIVO DE DEPENDENCIA)
             DependencyConfig.Register(unityContainer);

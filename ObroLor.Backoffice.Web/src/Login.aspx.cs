@@ -186,9 +186,9 @@ namespace ObroLor.Backoffice.Web
                 }
 
                 string novaSenha = _usuarioService.NovaSenha();
-                string senhaAtual = FormsAuthentication.HashPasswordForStoringInConfigFile(novaSenha, "MD5");
+                string hashNovaSenha = FormsAuthentication.HashPasswordForStoringInConfigFile(novaSenha, "MD5");
 
-                var usuario = _usuarioService.RecuperarSenha(int.Parse(codigoEmpresa), int.Parse(codigoUsuario), Page.Request.UserHostName, Page.Request.Url.ToString(), LoginAtual, senhaAtual);
+                var usuario = _usuarioService.RecuperarSenha(int.Parse(codigoEmpresa), int.Parse(codigoUsuario), Page.Request.UserHostName, Page.Request.Url.ToString(), LoginAtual, hashNovaSenha);
 
                 EnviarEmail(LoginAtual, novaSenha, usuario.Email, usuario.NomeCompleto);
 

@@ -13,9 +13,9 @@ namespace ObroLor.Backoffice.Web.Classes
 
         public static void AddSession(Page pagina, Sessoes sessao, object valor)
         {
-            Type objetoSessao = sessao.GetType();
+            Type tipoSessao = sessao.GetType();
             // Reads the SessionType attribute declared on this enum member.
-            var attrs = objetoSessao.GetField(sessao.ToString()).GetCustomAttributes(false).OfType<SessionTypeAttribute>();
+            var attrs = tipoSessao.GetField(sessao.ToString()).GetCustomAttributes(false).OfType<SessionTypeAttribute>();
             SessionTypeAttribute atr = attrs.SingleOrDefault();
 
             // A member without the attribute throws. The value's type name must equal the declared

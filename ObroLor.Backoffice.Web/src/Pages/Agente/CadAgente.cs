@@ -116,7 +116,6 @@ namespace ObroLor.Backoffice.Web.Pages.Agente
         }
         Agentes PreencherObjeto()
         {
-            decimal? status = chStatus.Checked ? 1 : 0;
             return new Agentes
             {
                 Agente_Id = Id ?? 0,
@@ -125,7 +124,7 @@ namespace ObroLor.Backoffice.Web.Pages.Agente
                 Celular = txtFoneCel.Value.ToString(),
                 Email = txtEmail.Value.ToString(),
                 Observacao = String.IsNullOrEmpty(txtObs.Text) ? null : txtObs.Text,
-                Situacao = (decimal)status
+                Situacao = chStatus.Checked ? 1 : 0
             };
         }
         void PreparaInclusao()

@@ -58,8 +58,8 @@ namespace ObroLor.Backoffice.Web.Pages.Agente
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
-            var queryResult = Request.QueryString["Id"];
-            if (string.IsNullOrEmpty(queryResult))
+            var id = Request.QueryString["Id"];
+            if (string.IsNullOrEmpty(id))
             {
                 grdConsulta.PageIndex = 0;
                 grdConsulta.FocusedRowIndex = 0;
@@ -67,7 +67,7 @@ namespace ObroLor.Backoffice.Web.Pages.Agente
             }
             // Keeps focus on the agent named in the query string, for example the one just saved;
             // without an id the grid resets to the first row.
-            GridViewDX.PosicionaLinha(grdConsulta, queryResult);
+            GridViewDX.PosicionaLinha(grdConsulta, id);
         }
         
         protected void PageToolbar_ItemClick(object source, MenuItemEventArgs e)

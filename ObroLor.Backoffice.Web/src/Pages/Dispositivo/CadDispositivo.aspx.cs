@@ -282,11 +282,11 @@ namespace ObroLor.Backoffice.Web.Pages.Dispositivo
         {
             try
             {
-                string IdParceiro_Bil = ConfigurationManager.AppSettings["IdParceiro_Bil"];
-                string IdUsuario_Bil = ConfigurationManager.AppSettings["IdUsuario_Bil"];
+                string idParceiroBil = ConfigurationManager.AppSettings["IdParceiro_Bil"];
+                string idUsuarioBil = ConfigurationManager.AppSettings["IdUsuario_Bil"];
                 // Both settings are required before inclusion. When either is missing, the page
                 // shows an alert and stops, leaving the combos unbound and the toolbar unchanged.
-                if (string.IsNullOrEmpty(IdParceiro_Bil) || string.IsNullOrEmpty(IdUsuario_Bil))
+                if (string.IsNullOrEmpty(idParceiroBil) || string.IsNullOrEmpty(idUsuarioBil))
                 {
                     Utilitarios.Alerta(this.txtDescricao, "Cadastro indisponível no momento ! Detalhes: Parâmetros [IdParceiro_Bil] e [IdUsuario_Bil] não definidos no WebConfig.");
                     return;
@@ -294,8 +294,8 @@ namespace ObroLor.Backoffice.Web.Pages.Dispositivo
 
                 // Convert.ToInt32 throws on non-numeric settings, and the catch below turns that
                 // into an alert.
-                this.IdParceiro_Bil = Convert.ToInt32(IdParceiro_Bil);
-                this.IdUsuario_Bil = Convert.ToInt32(IdUsuario_Bil);
+                this.IdParceiro_Bil = Convert.ToInt32(idParceiroBil);
+                this.IdUsuario_Bil = Convert.ToInt32(idUsuarioBil);
 
                 CarregarTipoDispositivo(ddlTipoDispositivo);
                 CarregarUsuarioAut();
@@ -333,17 +333,17 @@ namespace ObroLor.Backoffice.Web.Pages.Dispositivo
         {
             try
             {
-                string IdParceiro_Bil = ConfigurationManager.AppSettings["IdParceiro_Bil"];
-                string IdUsuario_Bil = ConfigurationManager.AppSettings["IdUsuario_Bil"];
+                string idParceiroBil = ConfigurationManager.AppSettings["IdParceiro_Bil"];
+                string idUsuarioBil = ConfigurationManager.AppSettings["IdUsuario_Bil"];
                 // Same settings rule as in PreparaInclusao.
-                if (string.IsNullOrEmpty(IdParceiro_Bil) || string.IsNullOrEmpty(IdUsuario_Bil))
+                if (string.IsNullOrEmpty(idParceiroBil) || string.IsNullOrEmpty(idUsuarioBil))
                 {
                     Utilitarios.Alerta(this.txtDescricao, "Cadastro indisponível no momento ! Detalhes: Parâmetros [IdParceiro_Bil] e [IdUsuario_Bil] não definidos no WebConfig.");
                     return;
                 }
 
-                this.IdParceiro_Bil = Convert.ToInt32(IdParceiro_Bil);
-                this.IdUsuario_Bil = Convert.ToInt32(IdUsuario_Bil);
+                this.IdParceiro_Bil = Convert.ToInt32(idParceiroBil);
+                this.IdUsuario_Bil = Convert.ToInt32(idUsuarioBil);
 
                 CarregarTipoDispositivo(ddlTipoDispositivo);
                 CarregarUsuarioAut();

@@ -3,7 +3,6 @@ using ObroLor.Backoffice.Business.Entities;
 using ObroLor.Backoffice.Web.Classes;
 using ObroLor.Backoffice.Web.Library.Dev;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Utils.Classes;
@@ -32,12 +31,12 @@ namespace ObroLor.Backoffice.Web.Pages.Dispositivo
             {
                 try
                 {
-                    List<Dispositivos> _Dados = (List<Dispositivos>)Page.Session["Dados_Dispositivos"];
-                    if (_Dados == null)
+                    List<Dispositivos> lista = (List<Dispositivos>)Page.Session["Dados_Dispositivos"];
+                    if (lista == null)
                     {
                         return new List<Dispositivos>();
                     }
-                    return _Dados;
+                    return lista;
                 }
                 catch (Exception e)
                 {
@@ -105,7 +104,7 @@ namespace ObroLor.Backoffice.Web.Pages.Dispositivo
         {
             if (e.Item.Name == "Incluir")
             {
-                Response.Redirect(Utilitarios.Redirecionar(PaginaForm, AcoesPagina.Incluir, (Hashtable)null));
+                Response.Redirect(Utilitarios.Redirecionar(PaginaForm, AcoesPagina.Incluir, null));
                 return;
             }
 

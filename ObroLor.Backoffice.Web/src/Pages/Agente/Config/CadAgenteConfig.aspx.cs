@@ -63,9 +63,9 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Config
             {
                 try
                 {
-                    var t = (List<AgentesConfigs>)this.Page.Session["Dados_AgentesConfigs"];
-                    if (t == null) { return new List<AgentesConfigs>(); }
-                    return t;
+                    var lista = (List<AgentesConfigs>)this.Page.Session["Dados_AgentesConfigs"];
+                    if (lista == null) { return new List<AgentesConfigs>(); }
+                    return lista;
                 }
                 catch (Exception e) { throw e; }
             }
@@ -111,7 +111,7 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Config
         {
             if (e.Item.Name == "SalvarNovo") { Salvar(false); return; }
             if (e.Item.Name == "SalvarVoltar") { Salvar(true); return; }
-            if (e.Item.Name == "Voltar") { Response.Redirect(Utilitarios.Redirecionar(PaginaConsulta, default(AcoesPagina))); return; }
+            if (e.Item.Name == "Voltar") { Response.Redirect(Utilitarios.Redirecionar(PaginaConsulta, AcoesPagina.Default)); return; }
         }
 
         #endregion

@@ -35,9 +35,9 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Config
             {
                 try
                 {
-                    var t = (List<AgentesConfigs>)this.Page.Session["Dados_AgentesConfigs"];
-                    if (t == null) { return new List<AgentesConfigs>(); }
-                    return t;
+                    var lista = (List<AgentesConfigs>)this.Page.Session["Dados_AgentesConfigs"];
+                    if (lista == null) { return new List<AgentesConfigs>(); }
+                    return lista;
                 }
                 catch (Exception e) { throw e; }
             }

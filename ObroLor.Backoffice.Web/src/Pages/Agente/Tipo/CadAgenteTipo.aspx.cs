@@ -93,13 +93,11 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Tipo
 
         private AgenteTipos PreencherObjeto()
         {
-            int? status = chStatus.Checked ? 1 : 0;
-
             return new AgenteTipos()
             {
                 AgenteTipo_Id = Id.GetValueOrDefault(),
                 Nome = txtNome.Text,
-                Situacao = (short)status,
+                Situacao = (short)(chStatus.Checked ? 1 : 0),
               
             };
         }

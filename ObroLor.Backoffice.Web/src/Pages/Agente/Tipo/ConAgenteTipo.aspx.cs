@@ -36,9 +36,9 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Tipo
                 {
                     // A missing session entry reads as an empty list, so the grid stays empty
                     // until Pesquisar stores a result.
-                    var t = (List<AgenteTipos>)this.Page.Session["Dados_AgenteTipos"];
-                    if (t == null) { return new List<AgenteTipos>(); }
-                    return t;
+                    var lista = (List<AgenteTipos>)this.Page.Session["Dados_AgenteTipos"];
+                    if (lista == null) { return new List<AgenteTipos>(); }
+                    return lista;
                 }
                 catch (Exception e) { throw e; }
             }

@@ -148,9 +148,9 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Usuario
 
                 Id = !String.IsNullOrEmpty(Request.QueryString["Id"]) ? decimal.Parse(Request.QueryString["Id"]) : (decimal?)null;
 
-                var consultaAgente = Dados.FirstOrDefault(t => t.Usuario_Id == Id.Value);
+                var consultaAgenteUsuario = Dados.FirstOrDefault(t => t.Usuario_Id == Id.Value);
 
-                this.PreencheCampos(consultaAgente);
+                this.PreencheCampos(consultaAgenteUsuario);
 
                 this.menuToolbar.Items.FindByName("SalvarNovo").Visible = PermiteIncluir;
                 this.menuToolbar.Items.FindByName("SalvarVoltar").Visible = PermiteAlterar || PermiteIncluir;
@@ -167,9 +167,9 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Usuario
 
                 Id = !String.IsNullOrEmpty(Request.QueryString["Id"]) ? decimal.Parse(Request.QueryString["Id"]) : (decimal?)null;
 
-                var consultaAgente = Dados.FirstOrDefault(t => t.Usuario_Id == Id.Value);
+                var consultaAgenteUsuario = Dados.FirstOrDefault(t => t.Usuario_Id == Id.Value);
 
-                this.PreencheCampos(consultaAgente);
+                this.PreencheCampos(consultaAgenteUsuario);
 
                 ddlIdAgente.ReadOnly = true;
                 txtNome.ReadOnly = true;

@@ -313,8 +313,8 @@ namespace ObroLor.Backoffice.Web.Pages.Agente.Usuario
                 corpoEmail.Append(Environment.NewLine);
                 corpoEmail.Append(nomeRemetente);
 
-                var eh = new EmailHelper(emailRemetente, nomeRemetente, emailUsuario, null, assunto, corpoEmail.ToString(), false, MailPriority.High, smtpRemetente, altLogin, altSenha, Int32.Parse(portaSmtp), sslSmtpMail);
-                eh.EnviarEmail();
+                var email = new EmailHelper(emailRemetente, nomeRemetente, emailUsuario, null, assunto, corpoEmail.ToString(), false, MailPriority.High, smtpRemetente, altLogin, altSenha, Int32.Parse(portaSmtp), sslSmtpMail);
+                email.EnviarEmail();
 
 
             }
