@@ -613,7 +613,7 @@ namespace ObroLor.Backoffice.Web.Pages.Caixa
 
                     // Redirect ends this response, so nothing after it runs. PaginaLocal is passed
                     // as UrlOrigem so the report can return here.
-                    Response.Redirect(Utilitarios.Redirecionar(PaginaRelatorio, default(AcoesPagina), "UrlOrigem", PaginaLocal));
+                    Response.Redirect(Utilitarios.Redirecionar(PaginaRelatorio, AcoesPagina.Default, "UrlOrigem", PaginaLocal));
                 }
                 else
                 {
