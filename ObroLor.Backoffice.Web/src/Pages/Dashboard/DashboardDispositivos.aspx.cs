@@ -25,12 +25,12 @@ namespace ObroLor.Backoffice.Web.Pages.Dashboard
             {
                 try
                 {
-                    var _Dados = (ListDateTimeOfChange<DashboardDispositivoDto>)Page.Session["Dados_dashboard_dispositivos"];
-                    if (_Dados == null)
+                    var lista = (ListDateTimeOfChange<DashboardDispositivoDto>)Page.Session["Dados_dashboard_dispositivos"];
+                    if (lista == null)
                     {
                         return new ListDateTimeOfChange<DashboardDispositivoDto>();
                     }
-                    return _Dados;
+                    return lista;
                 }
                 catch (Exception e)
                 {
