@@ -193,15 +193,15 @@ INSERT INTO RECPOS_AGENTE_MOV VALUES (3001, 3001, '2024-02-01', 'BOLETO PAGO', 1
             public bool Recusar;
             public RecargaRequest Cancelada;
 
-            public void CancelarRecarga(RecargaRequest realizarRecarga)
+            public void CancelarRecarga(RecargaRequest recarga)
             {
                 if (Recusar) throw new RecargaParceiroException(16, "UUid com situação inválida para esse método");
-                Cancelada = realizarRecarga;
+                Cancelada = recarga;
             }
 
-            public void ConfirmarRecarga(RecargaRequest realizarRecarga) => throw new NotSupportedException();
+            public void ConfirmarRecarga(RecargaRequest recarga) => throw new NotSupportedException();
 
-            public void RealizarRecarga(RecargaRequest realizarRecarga) => throw new NotSupportedException();
+            public void RealizarRecarga(RecargaRequest recarga) => throw new NotSupportedException();
         }
 
         /// <summary>
